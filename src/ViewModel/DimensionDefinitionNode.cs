@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ExcelXBRLGen.BusinessModel.Info;
 using ExcelXBRLGen.BusinessModel.Presentation;
-using ExcelXBRLGen.ViewModel.Commands;
 using System.ComponentModel;
-using ExcelXBRLGen.BusinessModel.Util;
 
 namespace ExcelXBRLGen.ViewModel {
     /// <summary>

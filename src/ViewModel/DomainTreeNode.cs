@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ExcelXBRLGen.BusinessModel.Personalization;
 using ExcelXBRLGen.BusinessModel.Presentation;
 using BD = ExcelXBRLGen.BusinessModel.Presentation;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ExcelXBRLGen.BusinessModel.Formula;
-using ExcelXBRLGen.View.Formula;
-using ExcelXBRLGen.BusinessModel.Personalization;
 using ExcelXBRLGen.BusinessModel.Presentation;
 using BD = ExcelXBRLGen.BusinessModel.Presentation;
 

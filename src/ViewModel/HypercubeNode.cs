@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ExcelXBRLGen.BusinessModel.Presentation;
-using ExcelXBRLGen.Utilities;
 
 namespace ExcelXBRLGen.ViewModel
 {

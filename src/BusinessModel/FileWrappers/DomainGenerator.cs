@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ExcelXBRLGen.BusinessModel.Personalization;
 using ExcelXBRLGen.BusinessModel.Presentation;
 using ExcelXBRLGen.Tools;
 using System.Xml;

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using ExcelXBRLGen.BusinessModel.Util;
 
 namespace ExcelXBRLGen.BusinessModel.Formula {
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using ExcelXBRLGen.Exceptions;
 
 namespace ExcelXBRLGen.BusinessModel.Presentation
 {

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using ExcelXBRLGen.BusinessModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;

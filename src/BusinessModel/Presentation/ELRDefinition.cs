@@ -1,11 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using ExcelXBRLGen.BusinessModel.Info;
-using ExcelXBRLGen.BusinessModel.Util;
 using System.Collections.Specialized;
-using ExcelXBRLGen.BusinessModel.Rendering;
-using ExcelXBRLGen.BusinessModel.DataSerialization;
 
 namespace ExcelXBRLGen.BusinessModel.Presentation {
 	// Representa un Extended Link Role (Statement) definido en la hoja de calculo

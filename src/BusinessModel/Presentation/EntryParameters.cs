@@ -1,4 +1,3 @@
-using ExcelXBRLGen.BusinessModel.Util;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -134,7 +134,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         /// </summary>
         public object Clone()
         {
-            TableDefinition newTable = new TableDefinition() { ExtendedLinkRole = this.ExtendedLinkRole, ExtensionData = this.ExtensionData, Name = this.Name };
+            TableDefinition newTable = new TableDefinition() { ExtendedLinkRole = this.ExtendedLinkRole, ExtensionData = this.ExtensionData, Name = this.Name, RoleTypeDefintion = this.RoleTypeDefintion };
             foreach (var axis in this.Axises)
             {
                 newTable.Axises.Add((AxisDefinition)axis.Clone());

@@ -32,10 +32,28 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         public event System.EventHandler<CellSelectedEventArgs> CellSelected;
 
         /// <summary>
-        /// Starts false and only ever gets set to false, so replacement prompts are not shown
-        /// unless this is turned on elsewhere. Cancel in the prompt turns it off for the session.
+        /// Turned on by initialize, so a missing workbook asks for a replacement. Cancel in the
+        /// prompt turns it off for the session.
         /// </summary>
         private bool _askForReplacement;
+
+        /// <summary>
+        /// Shared by the constructor and deserialization: creates the Excel event handler and
+        /// hooks it into the add-in's Excel application, when there is one yet.
+        /// </summary>
+        private void initialize()
+        {
+            _sheetSelectionChangeHandler = new Microsoft.Office.Interop.Excel.AppEvents_SheetSelectionChangeEventHandler(handleSheetSelectionChange);
+            if (_registeredItems == null)
+            {
+                _registeredItems = new Dictionary<string, object>();
+            }
+            _askForReplacement = true;
+            if (Globals.XBRLGenerator != null)
+            {
+                ExcelApp = Globals.XBRLGenerator.Application;
+            }
+        }
 
         public object Missing
         {

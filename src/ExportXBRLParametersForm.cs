@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace ExcelXBRLGen
+{
+    // SKELETON
+    public class ExportXBRLParametersForm : Form
+    {
+    }
+}

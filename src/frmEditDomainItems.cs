@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace ExcelXBRLGen
+{
+    // SKELETON
+    public class frmEditDomainItems : Form
+    {
+        public BusinessModel.Presentation.Domain Domain { get; set; }
+    }
+}
