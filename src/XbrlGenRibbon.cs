@@ -46,7 +46,7 @@ namespace ExcelXBRLGen
             if (String.IsNullOrEmpty(fileName))
             {
                 SaveFileDialog dlg = new SaveFileDialog();
-                dlg.Filter = "Excel XBRL configuration files (*.exc)|*.exc|All Files (*.*)|(*.*)";
+                dlg.Filter = "Excel XBRL configuration files (*.exc)|*.exc|All Files (*.*)|*.*";
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     fileName = dlg.FileName;
@@ -147,7 +147,7 @@ namespace ExcelXBRLGen
         {
             String fileName = null;
             OpenFileDialog dlg = new OpenFileDialog();
-            dlg.Filter = "Excel XBRL configuration files (*.exc)|*.exc|All Files (*.*)|(*.*)";
+            dlg.Filter = "Excel XBRL configuration files (*.exc)|*.exc|All Files (*.*)|*.*";
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 fileName = dlg.FileName;
