@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 
 namespace ExcelXBRLGen.BusinessModel.Formula {
 	/// <summary>
@@ -6,6 +7,9 @@ namespace ExcelXBRLGen.BusinessModel.Formula {
 	/// null.
 	/// </summary>
 	public class Formula : NotifierObject {
+		public Formula() {
+			_variables.CollectionChanged += variablesChanged;
+		}
 		public string Name {
 			get {
 				return _name;
@@ -22,13 +26,18 @@ namespace ExcelXBRLGen.BusinessModel.Formula {
 				return _variables;
 			}
 			set {
-				// Replacing the collection notifies listeners, but changes made inside it do not
-				// raise "Variables".
+				// Replacing the collection notifies listeners and moves the handler that raises
+				// "Variables" for changes made inside it.
 				if (value != _variables) {
+					_variables.CollectionChanged -= variablesChanged;
 					_variables = value;
+					_variables.CollectionChanged += variablesChanged;
 					OnPropertyChanged("Variables");
 				}
 			}
+		}
+		private void variablesChanged(object sender, NotifyCollectionChangedEventArgs e) {
+			OnPropertyChanged("Variables");
 		}
 		private string _name;
 		private ObservableCollection<Variable> _variables = new ObservableCollection<Variable>();

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing.Design;
 using ExcelXBRLGen.BusinessModel.Presentation;
@@ -11,6 +12,7 @@ namespace ExcelXBRLGen.BusinessModel.Formula {
 	public class Variable : NotifierObject {
 		public Variable() {
 			_axisCoordinateValues = new ObservableCollection<AxisCoordinateValue>();
+			_axisCoordinateValues.CollectionChanged += axisCoordinateValuesChanged;
 		}
 		public string Name {
 			get {
@@ -30,11 +32,18 @@ namespace ExcelXBRLGen.BusinessModel.Formula {
 				return _axisCoordinateValues;
 			}
 			set {
+				// The values editor refills the collection in place, so its changes are raised as
+				// "AxisCoordinateValues" too.
 				if (value != _axisCoordinateValues) {
+					_axisCoordinateValues.CollectionChanged -= axisCoordinateValuesChanged;
 					_axisCoordinateValues = value;
+					_axisCoordinateValues.CollectionChanged += axisCoordinateValuesChanged;
 					OnPropertyChanged("AxisCoordinateValues");
 				}
 			}
+		}
+		private void axisCoordinateValuesChanged(object sender, NotifyCollectionChangedEventArgs e) {
+			OnPropertyChanged("AxisCoordinateValues");
 		}
 		private string _name;
 		private ObservableCollection<AxisCoordinateValue> _axisCoordinateValues;
