@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using ExcelXBRLGen.BusinessModel.Presentation;
 using Microsoft.Office.Interop.Excel;
 using Xunit;
@@ -86,6 +87,18 @@ namespace ExcelXBRLGen.Tests
             ((Range)sheet.Cells[5, 4]).Select();
             DataModelManager.AxisCoordinatesSelected -= handler;
             Assert.Same(loadedCoordinate, selectedRow);
+
+            // The tree, rebuilt as Load does, and the sheet follow each other's selection.
+            UCPresentationTree pane = UserControlManager.Instance.XbrlPresentationTree;
+            pane.Refresh();
+            System.Windows.Forms.TreeView tree = (System.Windows.Forms.TreeView)typeof(UCPresentationTree)
+                .GetField("tvwPresentation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
+            ((Range)sheet.Cells[5, 2]).Select();
+            Assert.Same(loadedCoordinate, ((ViewModel.TreeNode)tree.SelectedNode).Data);
+            ((Range)sheet.Cells[1, 1]).Select();
+            tree.SelectedNode = tree.SelectedNode.Parent;
+            tree.SelectedNode = tree.SelectedNode.Nodes[0];
+            Assert.Equal("$B$5", AddInHost.Excel.ActiveCell.get_Address(true, true, XlReferenceStyle.xlA1));
         }
 
         [Fact]
