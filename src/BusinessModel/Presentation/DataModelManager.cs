@@ -579,12 +579,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         _domainSpec =
         new DomainSpecification();
       }
-      // When the file holds domains, the property setter has already subscribed; when it holds
-      // none, an empty collection is created here.
-      if(_availableDomains == null)
-      {
-        initializeDomains(new ObservableCollection<Domain>());
-      }
+      // The property setter ran before the handler existed, so the loaded domains are subscribed
+      // here; when the file holds none, an empty collection is created.
+      initializeDomains(_availableDomains ?? new ObservableCollection<Domain>());
       if(_workbookSelectionHandler == null)
       {
         _workbookSelectionHandler =
