@@ -19,7 +19,8 @@ namespace ExcelXBRLGen
 
         private DomainItem[] items;
         /// <summary>
-        /// Rebinding the grid raises RowsAdded, which re-ticks rows for existing members.
+        /// Rebinding the grid raises RowsAdded and DataBindingComplete, which re-tick rows for
+        /// existing members.
         /// </summary>
         public DomainItem[] Items
         {
@@ -81,7 +82,7 @@ namespace ExcelXBRLGen
                 var item = (DomainItem)r.DataBoundItem;
                 if (item != null && selectedCodes.Contains(item.Id))
                 {
-                    r.Cells["Selected"].Value = 1;
+                    r.Cells["Selected"].Value = true;
                 }
             }
         }
@@ -98,7 +99,7 @@ namespace ExcelXBRLGen
             foreach (DataGridViewRow r in itemsDataGridView.Rows)
             {
                 var item = (DomainItem)r.DataBoundItem;
-                // Unvisited check cells are null; the 1 set in prepareDataGrid converts to true.
+                // Unvisited check cells are null.
                 if (r.Cells["Selected"].Value != null && Convert.ToBoolean(r.Cells["Selected"].Value))
                 {
                     var domainItem = dictionary[item.Id];
@@ -277,6 +278,8 @@ namespace ExcelXBRLGen
             this.itemsDataGridView.Size = new System.Drawing.Size(683, 270);
             this.itemsDataGridView.TabIndex = 16;
             this.itemsDataGridView.RowsAdded += new DataGridViewRowsAddedEventHandler(this.prepareDataGrid);
+            // Mono binds rows, also again when the form is shown, without raising RowsAdded.
+            this.itemsDataGridView.DataBindingComplete += (sender, e) => this.prepareDataGrid(sender, null);
             this.itemsDataGridView.SelectionChanged += new EventHandler(this.itemsDataGridView_SelectionChanged);
             // 
             // Selected

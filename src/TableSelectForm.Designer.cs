@@ -82,7 +82,7 @@ namespace ExcelXBRLGen
                 exists = false;
                 foreach (StatementExtLinkRole st in DataModelManager.Instance.StatementsHypercube)
                 {
-                    if (st.TargetFileName.Equals(table.TargetFileName))
+                    if (string.Equals(st.TargetFileName, table.TargetFileName))
                     {
                         exists = true;
                     }

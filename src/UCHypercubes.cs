@@ -97,7 +97,7 @@ namespace ExcelXBRLGen
                 {
                     foreach (StatementTable table in DataModelManager.Instance.StatementsTable)
                     {
-                        if (table.TargetFileName.Equals(item))
+                        if (string.Equals(table.TargetFileName, item))
                         {
                             this.generateCube(table);
                             break;
@@ -871,14 +871,15 @@ namespace ExcelXBRLGen
                         }
                     }
                 }
-                dialog.Items = new DomainItem[availableValues.Count];
+                DomainItem[] items = new DomainItem[availableValues.Count];
                 int k = 0;
                 foreach (KeyValuePair<string, DimensionItem> keyPair in availableValues)
                 {
-                    dialog.Items[k] = keyPair.Value.DomainItem;
+                    items[k] = keyPair.Value.DomainItem;
                     dialog.dictionary.Add(keyPair.Value.DomainItem.Id, keyPair.Value);
                     k++;
                 }
+                dialog.Items = items;
                 dialog.ShowDialog();
                 this.tvwPresentation.Refresh();
             }

@@ -22,8 +22,7 @@ namespace ExcelXBRLGen
         public UndoBuffer(List<StatementExtLinkRole> startState, int size)
         {
             buffer = new List<StatementExtLinkRole>[size];
-            // The start state is stored as given, not cloned, unlike later snapshots.
-            buffer[0] = startState;
+            buffer[0] = cloneState(startState);
             index = 0;
         }
 
@@ -32,11 +31,11 @@ namespace ExcelXBRLGen
             if (canUndo())
             {
                 index--;
-                return buffer[index];
+                return cloneState(buffer[index]);
             }
             else
             {
-                return buffer[index];
+                return cloneState(buffer[index]);
             }
         }
 
@@ -45,11 +44,11 @@ namespace ExcelXBRLGen
             if (canRedo() == true)
             {
                 index++;
-                return buffer[index];
+                return cloneState(buffer[index]);
             }
             else
             {
-                return buffer[index];
+                return cloneState(buffer[index]);
             }
         }
 
@@ -61,15 +60,23 @@ namespace ExcelXBRLGen
 
             index++;
 
-            // Deep copy so later edits to the live statements do not alter stored history.
+            // Slots past the new index hold the undone states, which a new edit leaves behind.
+            Array.Clear(buffer, index, buffer.Length - index);
+            buffer[index] = cloneState(item);
+        }
+
+        /// <summary>
+        /// Deep copy, so that neither later edits to the live statements nor edits to a state
+        /// handed back by Undo or Redo alter stored history.
+        /// </summary>
+        private static List<StatementExtLinkRole> cloneState(List<StatementExtLinkRole> item)
+        {
             List<StatementExtLinkRole> itemClone = new List<StatementExtLinkRole>();
             foreach (StatementExtLinkRole element in item)
             {
                 itemClone.Add((StatementExtLinkRole)element.Clone());
             }
-
-            // Slots past the new index are not cleared, so an old redo state can still be reached.
-            buffer[index] = itemClone;
+            return itemClone;
         }
 
         private void shiftBufferLeft()

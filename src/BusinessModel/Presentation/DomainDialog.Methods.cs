@@ -679,7 +679,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         internal void BlockList()
         {
             // Locks the dialog to the first domain. This needs at least one available domain, or
-            // the indexer throws.
+            // the indexer throws. The combo box takes its items from the binding source only once
+            // it has a binding context, which a form not yet shown may still lack.
+            this.cboDomains.BindingContext = this.BindingContext;
             this.cboDomains.SelectedItem = cboDomains.Items[0];
             AddDomain();
             this.refreshDimensionValuesListBox();
