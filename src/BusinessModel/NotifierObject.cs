@@ -13,6 +13,7 @@ namespace ExcelXBRLGen.BusinessModel
         /// <summary>
         /// Unknown data read by the serializer; Clone passes it on by reference.
         /// </summary>
+        [Browsable(false)]
         public ExtensionDataObject ExtensionData { get; set; }
 
         protected virtual void OnPropertyChanged(string propertyName)
