@@ -93,16 +93,14 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 }
 
                 writeSchema(dimensionsSchema, this.Config.DimSchemaFilename);
-                // Label files are named with "EN" no matter which language is passed, while the
-                // linkbaseRef uses the uppercased language, so the two agree only for English.
-                writeDoc(dimensionLabelsDoc, GetLabelDocPath( Config.DimSchemaFilename, "EN"));
+                writeDoc(dimensionLabelsDoc, GetLabelDocPath( Config.DimSchemaFilename, language.ToUpper()));
 
                 // The common label file is written and linked only when some domain added labels
                 // to it; the role definitions are added in both cases.
                 if (commonLabelLink.ChildNodes.Count > 0)
                 {
                     createLinkToLabel(commonDimensionsSchema, this.Config.DimCommonSchemaFilename, createDimensionDefinitionLinkbaseNodes(), language.ToUpper(), true);
-                    writeDoc(commonDimensionLabelsDoc, GetLabelDocPath(this.Config.DimCommonSchemaFilename, "EN"));
+                    writeDoc(commonDimensionLabelsDoc, GetLabelDocPath(this.Config.DimCommonSchemaFilename, language.ToUpper()));
                 }
                 else
                 {

@@ -66,7 +66,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 // linkbaseRef and no hypercube roles or elements are emitted.
                 foreach (StatementExtLinkRole st in DataModelManager.Instance.StatementsHypercube)
                 {
-                    if (st.TargetFileName.Equals(StatementTable.TargetFileName))
+                    if (StatementTable.TargetFileName.Equals(st.TargetFileName))
                     {
                         if (st.ExtLinkRoles.Count <= 0)
                             break;
