@@ -1949,6 +1949,7 @@ namespace ExcelXBRLGen
                 // enclosing ELR role. Example: namespace N and counter 2 give role N/sc_02 and
                 // label "Data Cube: <name> sc_02".
                 hyp.Name = hyp.Label = "Hypercube";
+                hyp.Id = statementExtLinkRole.Prefix + "_" + hyp.Name;
                 hyp.Parent = elrDef2;
                 statementExtLinkRole.ExtLinkRoles.Add(elrDef2);
                 elrDef2.ExtendedLinkRole = statementExtLinkRole.TargetNamespace + "/sc_" + counter.ToString("D2");
