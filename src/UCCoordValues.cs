@@ -65,7 +65,7 @@ namespace ExcelXBRLGen
                 formattingRtb.Select(formattingRtb.TextLength, 1);
                 formattingRtb.SelectionFont = new System.Drawing.Font(formattingRtb.Font, System.Drawing.FontStyle.Bold);
 
-                formattingRtb.SelectedText = string.Format("Cell code: {0}{1}", (e.RowCoordinate.CellCode + e.ColCoordinate.CellCode), Environment.NewLine);
+                formattingRtb.SelectedText = string.Format("Cell code: {0:000}{1:000}{2}", e.RowCoordinate.CellCode, e.ColCoordinate.CellCode, Environment.NewLine);
 
                 formattingRtb.Select(formattingRtb.TextLength, 1);
                 formattingRtb.SelectionFont = new System.Drawing.Font(formattingRtb.Font, System.Drawing.FontStyle.Regular);

@@ -386,7 +386,7 @@ namespace ExcelXBRLGen
                         ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate copiedObjectAxisCoordinate = (ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate)copiedInnerObject;
                         if (copiedObjectAxisCoordinate != null)
                         {
-                            ((ExcelXBRLGen.BusinessModel.Presentation.AxisDefinition)currentTreeNode.Data).AxisCoordinates.Add(copiedObjectAxisCoordinate.Clone());
+                            ((ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent)currentTreeNode.Data).AxisCoordinates.Add(copiedObjectAxisCoordinate.Clone());
                             currentTreeNode.Refresh();
                         }
                     }

@@ -35,6 +35,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
 
                     dialog.Text = "Time reference";
                     dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+                    dialog.StartPosition = FormStartPosition.CenterScreen;
                     dialog.ClientSize = new Size(204, 106);
                     dialog.AcceptButton = cmdOk;
                     dialog.CancelButton = cmdCancel;
