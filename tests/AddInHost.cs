@@ -11,6 +11,7 @@ namespace ExcelXBRLGen.Tests
     internal static class AddInHost
     {
         private static XBRLGenerator _addIn;
+        private static string _emptyModel;
 
         public static XBRLGenerator AddIn
         {
@@ -23,9 +24,20 @@ namespace ExcelXBRLGen.Tests
                     _addIn = new XBRLGenerator { Application = app };
                     _addIn.Start();
                     Ribbon.PerformLoad();
+                    _emptyModel = System.IO.Path.GetTempFileName();
+                    BusinessModel.Presentation.DataModelManager.Instance.Save(_emptyModel);
                 }
                 return _addIn;
             }
+        }
+
+        /// <summary>
+        /// Loads the empty model saved at start, so a test does not see the data of the tests before it.
+        /// </summary>
+        public static void NewModel()
+        {
+            XBRLGenerator started = AddIn;
+            BusinessModel.Presentation.DataModelManager.Instance.Load(_emptyModel);
         }
 
         public static Application Excel => AddIn.Application;

@@ -12,6 +12,11 @@ namespace ExcelXBRLGen.Tests
 {
     public class DomainTests
     {
+        public DomainTests()
+        {
+            AddInHost.NewModel();
+        }
+
         [Fact]
         public void DomainsAddedRenamedAndRemovedInTheEditorReachTheModelAndTheDropDown()
         {

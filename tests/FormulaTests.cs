@@ -12,6 +12,11 @@ namespace ExcelXBRLGen.Tests
 {
     public class FormulaTests
     {
+        public FormulaTests()
+        {
+            AddInHost.NewModel();
+        }
+
         [Fact]
         public void FormulasPaneAddsANamedFormulaAndShowsItsVariableAndValues()
         {

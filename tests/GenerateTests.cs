@@ -13,6 +13,11 @@ namespace ExcelXBRLGen.Tests
 {
     public class GenerateTests
     {
+        public GenerateTests()
+        {
+            AddInHost.NewModel();
+        }
+
         private const string XLINK = "http://www.w3.org/1999/xlink";
         private const string LINK = "http://www.xbrl.org/2003/linkbase";
 

@@ -11,6 +11,11 @@ namespace ExcelXBRLGen.Tests
 {
     public class HypercubeTests
     {
+        public HypercubeTests()
+        {
+            AddInHost.NewModel();
+        }
+
         [Fact]
         public void StatementCubeIsBuiltFromTheTablesCells()
         {

@@ -26,6 +26,7 @@ namespace ExcelXBRLGen.Tests
         /// </summary>
         public PresentationTests()
         {
+            AddInHost.NewModel();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../host/sample.xlsx"), _copy);
             _report = (Worksheet)AddInHost.Excel.Workbooks.Open(_copy).ActiveSheet;
             Pane.CreateControl();

@@ -8,6 +8,11 @@ namespace ExcelXBRLGen.Tests
 {
     public class StartTests
     {
+        public StartTests()
+        {
+            AddInHost.NewModel();
+        }
+
         [Fact]
         public void StartRegistersThePanesAndTheRibbonShowsThem()
         {
