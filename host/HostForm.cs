@@ -19,6 +19,8 @@ namespace ExampleHost
         private readonly TabControl panes = new TabControl();
         private Excel._Worksheet shownSheet;
         private bool syncing;
+        private bool selectionPending;
+        private Point dragEnd;
 
         public HostForm(Excel.Application excel, Microsoft.Office.Tools.Excel.AddIn addIn)
         {
@@ -33,6 +35,8 @@ namespace ExampleHost
             grid.ReadOnly = true;
             grid.SelectionMode = DataGridViewSelectionMode.CellSelect;
             grid.SelectionChanged += gridSelectionChanged;
+            grid.CellMouseDown += (s, e) => dragEnd = new Point(e.ColumnIndex, e.RowIndex);
+            grid.CellMouseMove += gridCellMouseMove;
             sheetTabs.Dock = DockStyle.Bottom;
             panes.Dock = DockStyle.Right;
             panes.Visible = false;
@@ -182,15 +186,29 @@ namespace ExampleHost
         }
 
         /// <summary>
-        /// A selection made in the grid becomes the sheet's selection: one area per run of selected cells in a column.
+        /// A selection made in the grid becomes the sheet's selection once the grid is done changing it (a click selects
+        /// its cell before it clears the others).
         /// </summary>
         private void gridSelectionChanged(object sender, EventArgs e)
         {
-            if (syncing || grid.SelectedCells.Count == 0)
+            if (!syncing && !selectionPending)
+            {
+                selectionPending = true;
+                BeginInvoke((Action)selectionToSheet);
+            }
+        }
+
+        /// <summary>
+        /// Each run of selected cells in a column joins the same run of the column before it, so a block is one area.
+        /// </summary>
+        private void selectionToSheet()
+        {
+            selectionPending = false;
+            if (grid.SelectedCells.Count == 0)
             {
                 return;
             }
-            List<string> areas = new List<string>();
+            List<int[]> areas = new List<int[]>();   // first row, last row, first column, last column
             foreach (IGrouping<int, int> column in grid.SelectedCells.Cast<DataGridViewCell>()
                 .GroupBy(cell => cell.ColumnIndex + 1, cell => cell.RowIndex + 1).OrderBy(g => g.Key))
             {
@@ -200,10 +218,41 @@ namespace ExampleHost
                     for (end = start; end + 1 < rows.Length && rows[end + 1] == rows[end] + 1; end++)
                     {
                     }
-                    areas.Add(columnName(column.Key) + rows[start] + ":" + columnName(column.Key) + rows[end]);
+                    int[] left = areas.FirstOrDefault(a => a[0] == rows[start] && a[1] == rows[end] && a[3] == column.Key - 1);
+                    if (left != null)
+                    {
+                        left[3] = column.Key;
+                    }
+                    else
+                    {
+                        areas.Add(new[] { rows[start], rows[end], column.Key, column.Key });
+                    }
                 }
             }
-            shownSheet.get_Range(string.Join(",", areas)).Select();
+            shownSheet.get_Range(string.Join(",", areas.Select(a => columnName(a[2]) + a[0] + ":" + columnName(a[3]) + a[1]))).Select();
+        }
+
+        /// <summary>
+        /// Dragging with the left button selects the block from the current cell to the cell under the mouse, as Excel
+        /// does (Mono's grid does not select by dragging).
+        /// </summary>
+        private void gridCellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            DataGridViewCell anchor = grid.CurrentCell;
+            if (e.Button != MouseButtons.Left || anchor == null || e.RowIndex < 0 || e.ColumnIndex < 0 || dragEnd == new Point(e.ColumnIndex, e.RowIndex))
+            {
+                return;
+            }
+            dragEnd = new Point(e.ColumnIndex, e.RowIndex);
+            grid.ClearSelection();
+            for (int r = Math.Min(anchor.RowIndex, e.RowIndex); r <= Math.Max(anchor.RowIndex, e.RowIndex); r++)
+            {
+                for (int c = Math.Min(anchor.ColumnIndex, e.ColumnIndex); c <= Math.Max(anchor.ColumnIndex, e.ColumnIndex); c++)
+                {
+                    grid.Rows[r].Cells[c].Selected = true;
+                }
+            }
+            gridSelectionChanged(grid, e);
         }
 
         private void sheetSelectionChange(object sheet, Excel.Range target)

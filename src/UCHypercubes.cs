@@ -2456,6 +2456,9 @@ namespace ExcelXBRLGen
         /// </summary>
         private DomainDefinitionValue updateValue(DomainDefinitionValue value, Dictionary<string, DomainDefinitionValue> values, bool byId)
         {
+            // A "Clear dimension" value names no item and is kept as it is.
+            if (value.DimensionItem == null)
+                return value;
             string domainCode = value.Dimension.DomainItem.Parent.Code;
             string oldValueLabel = value.DimensionItem.Label;
             string dimensionName = value.Dimension.DomainItem.Name;

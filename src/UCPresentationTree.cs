@@ -1511,6 +1511,9 @@ namespace ExcelXBRLGen
                 for (int i = 0; i < ac.AxisCoordinateValues.Count; i++)
                 {
                     AxisCoordinateValue acv = ac.AxisCoordinateValues[i];
+                    // A "Clear dimension" value names no item, so there is nothing to update.
+                    if (acv.DimensionItem == null)
+                        continue;
                     // The old keys are read before the update call, because acv is overwritten by
                     // that call's result.
                     string oldName = acv.DimensionItem.Label;

@@ -63,6 +63,18 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void UpdateItemsKeepsAClearedDimension()
+        {
+            UCHypercubes pane = Pane();
+            HypercubeDefinition all = GenerateCube(pane, BuildTable("hc-update.xsd", 60)).ExtLinkRoles[0].Hypercubes.Single();
+            DimensionDefinition types = all.Domains[0].DimensionsDefinition[0];
+            types.DomainDefinitionValues.Add(new DomainDefinitionValue { Dimension = types.DomainDefinitionValues[0].Dimension, DimensionItem = null });
+
+            Call(pane, "nameToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Cash at bank", "Loans", null }, all.Domains.SelectMany(d => d.DimensionsDefinition).SelectMany(d => d.DomainDefinitionValues).Select(v => v.DimensionItem?.Label));
+        }
+
+        [Fact]
         public void UndoAndRedoStepThroughTheEdits()
         {
             UCHypercubes pane = Pane();

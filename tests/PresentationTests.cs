@@ -180,6 +180,29 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void UpdateItemsPassesAClearedDimensionAndRelinksTheMemberValues()
+        {
+            Domain domain = NewDomain("PU");
+            TableDefinition table = NewTable();
+            AxisCoordinate property = AddAxis(table, "cmdAddRowDef_Click", "B9:B10").AxisCoordinates[0].AxisCoordinates[0];
+            AxisDefinition z = AddAxis(table, "cmdAddAxisDef_Click", "A1");
+            Tree.SelectedNode = AxisTreeNode.NodesDictionary[z];
+            Click(Pane, "cmdAddAxisCoordinate_Click");
+            z.AxisCoordinates[0].AxisCoordinateValues.Add(new AxisCoordinateValue { Dimension = domain.Dimensions[1], DimensionItem = null });
+            property.AxisCoordinateValues.Add(new AxisCoordinateValue { Dimension = domain.Dimensions[0], DimensionItem = domain.Dimensions[0].DimensionItems[1] });
+
+            // The domain is read again as new objects; each update links the values to them.
+            foreach (string handler in new[] { "nameToolStripMenuItem_Click", "idToolStripMenuItem_Click" })
+            {
+                DataModelManager.Instance.AvailableDomains.Remove(domain);
+                domain = NewDomain("PU");
+                Click(Pane, handler);
+                Assert.Same(domain.Dimensions[0].DimensionItems[1], property.AxisCoordinateValues.Single().DimensionItem);
+                Assert.Null(z.AxisCoordinates[0].AxisCoordinateValues.Single().DimensionItem);
+            }
+        }
+
+        [Fact]
         public void ReviewValuesShowsTheZRowAndColumnValuesAndTheJoinedCellCode()
         {
             Domain domain = NewDomain("PR");
