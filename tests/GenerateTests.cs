@@ -67,6 +67,35 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void DefaultMembersAndHypercubeLabelsPointAtValidTargets()
+        {
+            string folder = newFolder();
+            buildModel("monetaryItemType");
+            DataModelManager model = DataModelManager.Instance;
+            // EU is the default of AREA, and US, under EU, is marked default too.
+            Domain regions = model.AvailableDomains[1];
+            Dimension area = regions.Dimensions[0];
+            regions.ContainsDefault = area.ContainsDefault = true;
+            area.DimensionItems[0].Default = area.DimensionItems[0].DimensionItems[0].Default = "true";
+            // A table file name without the .xsd extension still gets its schema written as t1.xsd.
+            model.StatementsTable[0].TargetFileName = model.StatementsHypercube[1].TargetFileName = "tab/t1.xbrl";
+            Assert.True(model.GenerateXBRL(folder, "fr", new RefusingOwner()));
+
+            // Only the dimension originates the dimension-default arc; the member below it is a domain-member.
+            XmlElement defaultLink = load(Path.Combine(folder, "dict/rg-def.xml")).GetElementsByTagName("definitionLink", LINK)
+                .Cast<XmlElement>().Single(l => l.GetAttribute("role", XLINK) == "http://test/dim/dimension-default");
+            Assert.Equal(new[] { "dimension-default Area EU", "domain-member EU US" }, defaultLink.GetElementsByTagName("definitionArc", LINK)
+                .Cast<XmlElement>().Select(a => a.GetAttribute("arcrole", XLINK).Split('/').Last() + " " + a.GetAttribute("from", XLINK) + " " + a.GetAttribute("to", XLINK)));
+
+            // The hypercube's label locator names the generated schema.
+            XmlDocument schema = load(Path.Combine(folder, "tab/t1.xsd"));
+            List<string> hrefs = load(Path.Combine(folder, "tab/t1-labFR.xml")).GetElementsByTagName("loc", LINK).Cast<XmlElement>()
+                .Select(l => l.GetAttribute("href", XLINK)).Where(h => h.EndsWith("#t1_Hypercube")).ToList();
+            Assert.Equal(new[] { "t1.xsd#t1_Hypercube" }, hrefs);
+            Assert.Single(schema.GetElementsByTagName("*").Cast<XmlElement>(), e => e.GetAttribute("id") == "t1_Hypercube");
+        }
+
+        [Fact]
         public void EntryPointImportsTheCreatedSchemasRelativeToItself()
         {
             string folder = newFolder();

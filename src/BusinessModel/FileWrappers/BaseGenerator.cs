@@ -280,14 +280,19 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
         protected virtual void writeSchema(XmlSchema schemaDoc, String targetFileName)
         {
             XmlTextWriter xtw = initializeWriter(targetFileName);
-            schemaDoc.Write(xtw);
-            xtw.Flush();
-            xtw.Close();
+            try
+            {
+                schemaDoc.Write(xtw);
+                xtw.Flush();
+            }
+            finally
+            {
+                xtw.Close();
+            }
         }
 
         /// <summary>
-        /// FileMode.Create overwrites an existing file. If Write throws, the writer is not closed
-        /// and the file stays locked.
+        /// FileMode.Create overwrites an existing file.
         /// </summary>
         private XmlTextWriter initializeWriter(string targetFileName)
         {
@@ -312,9 +317,15 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
         protected virtual void writeDoc(XmlDocument doc, String targetFileName)
         {
             XmlTextWriter xtw = initializeWriter(targetFileName);
-            doc.Save(xtw);
-            xtw.Flush();
-            xtw.Close();
+            try
+            {
+                doc.Save(xtw);
+                xtw.Flush();
+            }
+            finally
+            {
+                xtw.Close();
+            }
         }
 
         protected XmlSchemaElement createSchemaElement(String name, String id, XmlQualifiedName type, String period, XmlQualifiedName substitutionGroup, bool isAbstract)

@@ -322,7 +322,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                     }
                     else
                     {
-                        definitionArcEl.SetAttribute("arcrole", NamespaceConstants.XLINK_NS, "http://xbrl.org/int/dim/arcrole/dimension-default");
+                        definitionArcEl.SetAttribute("arcrole", NamespaceConstants.XLINK_NS, "http://xbrl.org/int/dim/arcrole/domain-member");
                         from = ((DimensionItem)parent).DomainItem.Name;
                     }
                     definitionArcEl.SetAttribute("from", NamespaceConstants.XLINK_NS, from);

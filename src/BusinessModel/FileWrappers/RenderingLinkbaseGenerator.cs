@@ -226,9 +226,8 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                             if (!implicitMembers.Contains(hyperDef.Name))
                             {
                                 string fileName = StatementTable.TargetFileName;
-                                // Only "/" is treated as a separator here. The locator then points
-                                // to the element id inside the generated schema.
-                                fileName = fileName.Substring(fileName.LastIndexOf("/") + 1);
+                                // The locator points to the element id inside the generated schema.
+                                fileName = getSchemaFileName(fileName);
                                 XmlElement labelLink = labelDoc.CreateElement("link:labelLink", NamespaceConstants.LINK_NS);
                                 labelRoot.AppendChild(labelLink);
                                 labelLink.SetAttribute("type", NamespaceConstants.XLINK_NS, "extended");
