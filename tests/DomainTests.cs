@@ -129,6 +129,24 @@ namespace ExcelXBRLGen.Tests
             Assert.Same(loadedSpec, loadedSpec.Items.Single().Parent);
         }
 
+        [Fact]
+        public void DimensionSettingsAreRaisedUnderTheirOwnNames()
+        {
+            CommonConfig config = DataModelManager.Instance.CommonConfig;
+            System.Collections.Generic.List<string> changed = new System.Collections.Generic.List<string>();
+            config.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            config.DimSchemaFilename = "dim/dim.xsd";
+            config.DimNamespace = "http://example.com/dim";
+            config.DimPrefix = "dim";
+            Assert.Equal(new[] { "DimSchemaFilename", "DimNamespace", "DimPrefix" }, changed);
+        }
+
+        [Fact]
+        public void ADimensionAddedWithoutAnItemIsNotTyped()
+        {
+            Assert.False(new Dimension { Name = "dim" }.IsTypedDimension);
+        }
+
         private static void Handle(object target, string handler, params object[] args)
         {
             target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)

@@ -1,3 +1,4 @@
+using System.Linq;
 using ExcelXBRLGen.BusinessModel.Presentation;
 using Xunit;
 
@@ -22,6 +23,14 @@ namespace ExcelXBRLGen.Tests
             TableDefinition other = new TableDefinition();
             other.Axises = scratch;
             Assert.Same(other, axis.Parent);
+        }
+
+        [Fact]
+        public void DomainValuesWithTheSameItemLabelCountOnce()
+        {
+            DomainDefinitionValue first = new DomainDefinitionValue { Dimension = new Dimension(), DimensionItem = new DimensionItem { Label = "Cash" } };
+            DomainDefinitionValue second = new DomainDefinitionValue { Dimension = new Dimension(), DimensionItem = new DimensionItem { Label = "Cash" } };
+            Assert.Single(new[] { first, second }.Distinct(new DomainDefinitionValueComparer()));
         }
 
         [Fact]

@@ -180,6 +180,27 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void ValuesEditorConfirmedOnACoordinateWithoutValuesLeavesThemUnset()
+        {
+            // A coordinate from a file saved without its values has none.
+            AxisCoordinate coordinate = new AxisCoordinate { Text = "Cash", AxisCoordinateValues = null };
+            object edited = new DataPointDimensionValuesEditor().EditValue(null, new ConfirmingEditorService(), coordinate.AxisCoordinateValues);
+            Assert.Null(edited);
+        }
+
+        /// <summary>The property grid's editor service; every dialog it shows is confirmed with OK.</summary>
+        private class ConfirmingEditorService : IServiceProvider, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            public object GetService(Type serviceType) => this;
+
+            public DialogResult ShowDialog(Form dialog) => DialogResult.OK;
+
+            public void DropDownControl(Control control) { }
+
+            public void CloseDropDown() { }
+        }
+
+        [Fact]
         public void UpdateItemsPassesAClearedDimensionAndRelinksTheMemberValues()
         {
             Domain domain = NewDomain("PU");

@@ -100,9 +100,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (value != _dimSchemaFilename)
                 {
                     _dimSchemaFilename = value;
-                    // This name differs in case from the property, so a listener matching on
-                    // nameof(DimSchemaFilename) will not see the change.
-                    OnPropertyChanged("dimSchemaFilename");
+                    OnPropertyChanged(nameof(DimSchemaFilename));
                 }
             }
         }
@@ -119,8 +117,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (value != _dimNamespace)
                 {
                     _dimNamespace = value;
-                    // Raised in lower-case form, not as nameof(DimNamespace).
-                    OnPropertyChanged("dimNamespace");
+                    OnPropertyChanged(nameof(DimNamespace));
                 }
             }
         }
@@ -137,8 +134,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (value != _dimPrefix)
                 {
                     _dimPrefix = value;
-                    // Raised in lower-case form, not as nameof(DimPrefix).
-                    OnPropertyChanged("dimPrefix");
+                    OnPropertyChanged(nameof(DimPrefix));
                 }
             }
         }

@@ -323,36 +323,40 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
       string
         fileName)
     {
-      // Any existing file is truncated; if serialization throws, the streams are not closed and
-      // the partial file stays behind.
-      FileStream
-        fStream =
-          new
-          FileStream(
-            fileName,
-            FileMode.Create,
-            FileAccess.Write);
+      // Any existing file is truncated; if serialization throws, the streams are closed but the
+      // partial file stays behind.
+      using(
+        FileStream
+          fStream =
+            new
+            FileStream(
+              fileName,
+              FileMode.Create,
+              FileAccess.Write))
+      {
+        // leaveOpen is true, so closing the gzip stream flushes the compressed trailer without
+        // closing fStream, which is closed afterwards.
+        using(
+          GZipStream
+            zStream =
+              new
+              GZipStream(
+                fStream,
+                System.IO.Compression.CompressionMode.Compress,
+                true))
+        {
+          DataContractSerializer
+            cereal = getSerializer();
 
-      // leaveOpen is true, so closing the gzip stream flushes the compressed trailer without
-      // closing fStream, which is closed afterwards.
-      GZipStream
-        zStream =
-          new
-          GZipStream(
-            fStream,
-            System.IO.Compression.CompressionMode.Compress,
-            true);
+          cereal.WriteObject(zStream, this);
 
-      DataContractSerializer
-        cereal = getSerializer();
+          zStream.Flush();
+          zStream.Close();
+        }
 
-      cereal.WriteObject(zStream, this);
-
-      zStream.Flush();
-      zStream.Close();
-
-      fStream.Close();
-      fStream.Dispose();
+        fStream.Close();
+        fStream.Dispose();
+      }
 
       // FileName is set only after a successful write.
       FileName =
@@ -369,31 +373,33 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
       // stays unchanged unless the failure comes after it was replaced.
       try
       {
-        FileStream
-          fStream =
-            new
-            FileStream(
-              fileName,
-              FileMode.Open,
-              FileAccess.Read);
+        using(
+          FileStream
+            fStream =
+              new
+              FileStream(
+                fileName,
+                FileMode.Open,
+                FileAccess.Read))
+        {
+          DataContractSerializer
+            cereal =
+              getSerializer();
 
-        DataContractSerializer
-          cereal =
-            getSerializer();
+          // getFileStream falls back to the raw stream when the file is not gzip, so uncompressed
+          // files also load.
+          _instance =
+            (DataModelManager)
+              cereal.ReadObject(
+                getFileStream(fStream));
 
-        // getFileStream falls back to the raw stream when the file is not gzip, so uncompressed
-        // files also load.
-        _instance =
-          (DataModelManager)
-            cereal.ReadObject(
-              getFileStream(fStream));
+          _instance.OnDomainsChanged();
 
-        _instance.OnDomainsChanged();
+          _instance.FileName =
+            fileName;
 
-        _instance.FileName =
-          fileName;
-
-        fStream.Close();
+          fStream.Close();
+        }
 
         // This runs on the instance that called Load, which is not the newly loaded _instance, so
         // it detaches that instance's selection handler.

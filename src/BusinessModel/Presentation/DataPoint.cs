@@ -379,11 +379,10 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             {
                 return 0;
             }
-            // The hash mixes Dimension and DimensionItem, so two values with equal labels but
-            // different items may hash differently.
-            int hashdim = (ddv.Dimension == null ? 0 : ddv.Dimension.GetHashCode());
-            int hashddv = (ddv.DimensionItem == null ? 0 : ddv.DimensionItem.GetHashCode());
-            return (hashdim ^ hashddv);
+            // Like Equals, the hash takes only DimensionItem.Label, so values with equal labels
+            // hash alike.
+            int hashddv = (ddv.DimensionItem == null || ddv.DimensionItem.Label == null ? 0 : ddv.DimensionItem.Label.GetHashCode());
+            return hashddv;
         }
 
         #endregion

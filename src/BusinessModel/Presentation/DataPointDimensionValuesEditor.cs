@@ -39,30 +39,31 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             {
                 
                 // Show the dialog for adding new items to the collection.
-                AxisCoordinateDimensionValuesDialog tDialog = new AxisCoordinateDimensionValuesDialog();
-
-                ObservableCollection<AxisCoordinateValue> collection = tmpValue as ObservableCollection<AxisCoordinateValue>;
-                if (collection != null)
+                using (AxisCoordinateDimensionValuesDialog tDialog = new AxisCoordinateDimensionValuesDialog())
                 {
-                    tDialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
-                    // A copy is handed to the dialog so the live collection is untouched until the
-                    // user confirms with OK.
-                    tDialog.SelectedValues = new List<AxisCoordinateValue>(collection);
-                }
+                    ObservableCollection<AxisCoordinateValue> collection = tmpValue as ObservableCollection<AxisCoordinateValue>;
+                    if (collection != null)
+                    {
+                        tDialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+                        // A copy is handed to the dialog so the live collection is untouched until the
+                        // user confirms with OK.
+                        tDialog.SelectedValues = new List<AxisCoordinateValue>(collection);
+                    }
                 
 
-                // If the result is good, add the new items into the existing list.
-                if (edSvc.ShowDialog(tDialog) == DialogResult.OK)
-                {
-                    // The existing collection is refilled in place rather than replaced, so the
-                    // owner's CollectionChanged subscription stays attached. If the value was not
-                    // an ObservableCollection<AxisCoordinateValue>, collection is null here.
-                    collection.Clear();
-                    foreach (AxisCoordinateValue item in tDialog.SelectedValues)
+                    // If the result is good, add the new items into the existing list; with no
+                    // collection to refill, the value is returned unchanged.
+                    if (edSvc.ShowDialog(tDialog) == DialogResult.OK && collection != null)
                     {
-                        collection.Add(item);
+                        // The existing collection is refilled in place rather than replaced, so the
+                        // owner's CollectionChanged subscription stays attached.
+                        collection.Clear();
+                        foreach (AxisCoordinateValue item in tDialog.SelectedValues)
+                        {
+                            collection.Add(item);
+                        }
+                        value = collection;
                     }
-                    value = collection;
                 }
 
             }

@@ -27,16 +27,18 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             ObservableCollection<DomainDefinitionValue> collection = value as ObservableCollection<DomainDefinitionValue>;
             if (edSvc != null && collection != null)
             {
-                DomainDialog tDialog = new DomainDialog();
-                tDialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
-                tDialog.SelectedValues = new List<DomainDefinitionValue>(collection);
-
-                if (edSvc.ShowDialog(tDialog) == DialogResult.OK)
+                using (DomainDialog tDialog = new DomainDialog())
                 {
-                    collection.Clear();
-                    foreach (DomainDefinitionValue item in tDialog.SelectedValues)
+                    tDialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+                    tDialog.SelectedValues = new List<DomainDefinitionValue>(collection);
+
+                    if (edSvc.ShowDialog(tDialog) == DialogResult.OK)
                     {
-                        collection.Add(item);
+                        collection.Clear();
+                        foreach (DomainDefinitionValue item in tDialog.SelectedValues)
+                        {
+                            collection.Add(item);
+                        }
                     }
                 }
             }

@@ -231,8 +231,8 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
     {
       get
       {
-        // This throws when no DomainItem is set.
-        return _domainItem.ItemType == ItemType.TypedDimension;
+        // A dimension without a DomainItem is not typed.
+        return _domainItem != null && _domainItem.ItemType == ItemType.TypedDimension;
       }
     }
    

@@ -40,7 +40,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         private void initialize()
         {
             Id = GetId();
-            _collectionChangedHandler = (obj, e)=>OnPropertyChanged("DimensionDefinition");
+            _collectionChangedHandler = (obj, e)=>OnPropertyChanged("DimensionsDefinition");
             _dimensionCollectionChangedHandler = (obj, e)=>OnPropertyChanged("DomainDefinitionValues");
         }
 
@@ -143,9 +143,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                     if (_dimensionDefinitionList != null)
                         _dimensionDefinitionList.CollectionChanged += _collectionChangedHandler;
 
-					// The notified name is "DomainsDefinition", not the property name; listeners
-					// must match this exact string.
-					OnPropertyChanged("DomainsDefinition");
+					OnPropertyChanged("DimensionsDefinition");
 				}
 			}
 		}
@@ -223,7 +221,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 Parent = this.Parent
             };
 
-            foreach (DomainDefinitionValue domainDefinitionValue in this.DomainDefinitionValues)
+            foreach (DomainDefinitionValue domainDefinitionValue in this.DomainDefinitionValues ?? new ObservableCollection<DomainDefinitionValue>())
             {
                 newDimension.DomainDefinitionValues.Add((DomainDefinitionValue)domainDefinitionValue.Clone());
             }

@@ -43,7 +43,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (value != _roleTypeDefintion)
                 {
                     _roleTypeDefintion = value;
-                    OnPropertyChanged("DefinitionLink");
+                    OnPropertyChanged("RoleTypeDefintion");
                 }
             }
         }
