@@ -63,6 +63,11 @@ namespace ExcelXBRLGen
                     tFormulaNode.Formula.Name = e.Label;
                 }
             }
+            else if (e.Label == "")
+            {
+                // An emptied label is cancelled, so the node keeps the name the model holds.
+                e.CancelEdit = true;
+            }
         }
 
 

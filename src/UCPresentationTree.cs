@@ -47,7 +47,8 @@ namespace ExcelXBRLGen
         }
 
         /// <summary>
-        /// A new label is written back only to a TableNode's table, and an empty label is ignored.
+        /// A new label is written back to a TableNode's table name or a StatementNode's file name,
+        /// and an emptied label is cancelled, so the node keeps its text.
         /// </summary>
         private void handleAfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
@@ -56,6 +57,14 @@ namespace ExcelXBRLGen
             {
                 TableNode node=e.Node as TableNode;
                 node.Table.Name = e.Label;
+            }
+            else if (!e.CancelEdit && !String.IsNullOrEmpty(e.Label) && e.Node is StatementNode)
+            {
+                ((StatementNode)e.Node).StatementTable.TargetFileName = e.Label;
+            }
+            else if (e.Label == "")
+            {
+                e.CancelEdit = true;
             }
         }
         #region Events implementation
@@ -193,12 +202,15 @@ namespace ExcelXBRLGen
             if (changedProp == "ExcelLocation")
             {
                 BusinessModel.Presentation.WorkbookSelectionHandler handler = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler;
+                // The new address is looked up first, so an invalid one throws while the item is
+                // still registered at the old address.
+                Excel.Range newLocation = handler.GetCurrentSheet().get_Range(e.ChangedItem.Value, e.ChangedItem.Value);
                 // The item is unregistered first, so that it is not registered at both the old and
                 // the new address.
                 handler.UnregisterItem(propertiesGrid.SelectedObject);
                 // A changed ExcelLocation re-registers the item at the new address on the sheet
                 // that is current now, which need not be the sheet it came from.
-                handler.RegisterItem(handler.GetCurrentBook(), handler.GetCurrentSheet(), handler.GetCurrentSheet().get_Range(e.ChangedItem.Value, e.ChangedItem.Value), propertiesGrid.SelectedObject);
+                handler.RegisterItem(handler.GetCurrentBook(), handler.GetCurrentSheet(), newLocation, propertiesGrid.SelectedObject);
             }
         }
 
@@ -877,6 +889,12 @@ namespace ExcelXBRLGen
                             sb.AppendFormat("{0} ", txt);
                         }
 
+                        // A blank row without a merge has no text cell, so it gives no coordinate.
+                        if (leastIndex == -1)
+                        {
+                            continue;
+                        }
+
                         //adding item to data model
 
                         firstCell = (Excel.Range)sheet.Cells[row, leastIndex];
@@ -1178,21 +1196,21 @@ namespace ExcelXBRLGen
         {
             TreeView treeview = sender as TreeView;
             Point pt = treeview.PointToClient(Cursor.Position);
-            // The cursor is outside the client area during the drag, so the tree scrolls one line
-            // toward it on every DragOver.
-            if (pt.Y > treeview.Height)
+            // DragOver comes only while the cursor is over the tree, so the tree scrolls one line
+            // on every DragOver while the cursor is within one item height of an edge.
+            if (pt.Y > treeview.ClientSize.Height - treeview.ItemHeight)
             {
                 SendMessage(treeview.Handle, WM_VSCROLL, SB_LINEDOWN, 0);
             }
-            if (pt.Y < 0)
+            if (pt.Y < treeview.ItemHeight)
             {
                 SendMessage(treeview.Handle, WM_VSCROLL, SB_LINEUP, 0);
             }
-            if (pt.X > treeview.Width)
+            if (pt.X > treeview.ClientSize.Width - treeview.ItemHeight)
             {
                 SendMessage(treeview.Handle, WM_HSCROLL, SB_LINERIGHT, 0);
             }
-            if (pt.X < 0)
+            if (pt.X < treeview.ItemHeight)
             {
                 SendMessage(treeview.Handle, WM_HSCROLL, SB_LINELEFT, 0);
             }
@@ -1347,10 +1365,11 @@ namespace ExcelXBRLGen
             {
                 code = new string[3];
 
-                // Without ":" no parts are built, and the method returns null.
+                // Without ":" before the "/" (as in a date-time such as "1/2/2025 10:30") no parts
+                // are built, and the method returns null.
                 int domainPosition = value.IndexOf(":");
                 int dimensionDomainItemPosition = value.IndexOf("/");
-                if (domainPosition != -1)
+                if (domainPosition != -1 && domainPosition < dimensionDomainItemPosition)
                 {
                     code[0] = value.Substring(0, domainPosition);
                     code[1] = value.Substring(domainPosition + 1, dimensionDomainItemPosition - domainPosition - 1);

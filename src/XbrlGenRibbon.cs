@@ -90,7 +90,8 @@ namespace ExcelXBRLGen
 
                 string exportFolderPath = null;
 
-                    frmExportXbrl dlgbox = new frmExportXbrl();
+                using (frmExportXbrl dlgbox = new frmExportXbrl())
+                {
                     if (!String.IsNullOrEmpty(lang))
                     {
                         // Prefill the language from the stored export parameters so the user only
@@ -130,6 +131,7 @@ namespace ExcelXBRLGen
                             }
                         }
                     }
+                }
 
             }
             catch (Exception ex)

@@ -140,7 +140,7 @@ namespace ExcelXBRLGen.Tests
         /// <summary>
         /// Runs the action and closes each message box it shows, returning their texts.
         /// </summary>
-        private static List<string> Dismissing(Action action)
+        internal static List<string> Dismissing(Action action)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })

@@ -116,6 +116,28 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void AddRowDefinitionSkipsABlankRowOfTheSelection()
+        {
+            TableDefinition table = NewTable();
+            AxisDefinition rows = null;
+            Assert.Empty(HypercubeTests.Dismissing(() => rows = AddAxis(table, "cmdAddRowDef_Click", "B9:B12")));
+            Assert.Equal(new[] { "Non-current assets", "Total equity" }, rows.AxisCoordinates.Select(c => c.Text));
+            Assert.Equal("Property", rows.AxisCoordinates[0].AxisCoordinates.Single().Text);
+        }
+
+        [Fact]
+        public void RenamingAStatementStoresItsNameAndANewTableKeepsIt()
+        {
+            Click(Pane, "cmdAddStatement_Click");
+            StatementNode node = (StatementNode)Tree.SelectedNode;
+            Pane.GetType().GetMethod("handleAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Pane, new object[] { Tree, new NodeLabelEditEventArgs(node, "balance.xsd") });
+            Assert.Equal("balance.xsd", node.StatementTable.TargetFileName);
+            Click(Pane, "cmdAddTableDef_Click");
+            Assert.Equal("balance.xsd", node.Text);
+        }
+
+        [Fact]
         public void PasteOnANestedCoordinateAddsTheCopyBesideIt()
         {
             TableDefinition table = NewTable();
@@ -148,8 +170,11 @@ namespace ExcelXBRLGen.Tests
 
             _report.Cells[20, 8] = "pi: ATY/ cash";
             _report.Cells[21, 8] = "PI:EUR";
-            _report.get_Range("H20:H21").Select();
-            Click(Pane, "importCoordinateValueFromSelectedCellToolStripMenuItem_Click");
+            // A date-time, with its slash before the colon, is no code.
+            _report.Cells[22, 8] = "1/2/2025 10:30";
+            _report.get_Range("H20:H22").Select();
+            Assert.Equal(new[] { "Value from selected cell not found in data model" },
+                HypercubeTests.Dismissing(() => Click(Pane, "importCoordinateValueFromSelectedCellToolStripMenuItem_Click")));
 
             Assert.Equal(new[] { "Cash", "EUR" }, cash.AxisCoordinateValues.Select(v => v.DimensionItem.Label));
             Assert.Same(domain.Dimensions[0], cash.AxisCoordinateValues[0].Dimension);

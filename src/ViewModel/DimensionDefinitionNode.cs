@@ -105,9 +105,8 @@ namespace ExcelXBRLGen.ViewModel {
 					tmpNode = NodesDictionary[tmpDimension];
 				}
 				else {
-					// Setting the field directly skips the setter, so this child neither listens
-					// for changes nor is added to NodesDictionary.
-					tmpNode = new DimensionDefinitionNode { _dimension = tmpDimension };
+					// The setter makes this child listen for changes and adds it to NodesDictionary.
+					tmpNode = new DimensionDefinitionNode { DimensionDefinition = tmpDimension };
 				}
                 tmpNode.Refresh();
                 Nodes.Add(tmpNode);

@@ -32,13 +32,9 @@ namespace ExcelXBRLGen.ViewModel
                     {
                         _domain.PropertyChanged -= _dataChangedHandler;
                     }
-                    else
-                    {
-                        // Text is refreshed here only when there was no previous domain, and
-                        // before the new value is stored, so it shows "Domain" until Refresh runs.
-                        updateText();
-                    }
                     _domain = value;
+                    // Text is refreshed once the new value is stored.
+                    updateText();
                     // The handler is attached without a null check, so assigning null throws.
                     _domain.PropertyChanged += _dataChangedHandler;
                     

@@ -39,7 +39,7 @@ namespace ExcelXBRLGen.ViewModel
                     _hybercube.PropertyChanged += _dataChangedHandler;
                     updateText();
                     updateNodesDictionary();
-                    OnPropertyChanged("Hybercube");
+                    OnPropertyChanged("Hypercube");
                 }
             }
         }

@@ -35,7 +35,8 @@ namespace ExcelXBRLGen.ViewModel
             set
             {
                 // Reassigning the same variable does nothing, so no second subscription is added.
-                if (value != _variable)
+                // Null is ignored and the current variable stays.
+                if (value != null && value != _variable)
                 {
                     if (_variable != null)
                     {
