@@ -90,17 +90,19 @@ namespace ExcelXBRLGen
         /// </summary>
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            TableSelectForm select = new TableSelectForm();
-            if (select.ShowDialog() == DialogResult.OK)
+            using (TableSelectForm select = new TableSelectForm())
             {
-                foreach (String item in select.tableList.CheckedItems)
+                if (select.ShowDialog() == DialogResult.OK)
                 {
-                    foreach (StatementTable table in DataModelManager.Instance.StatementsTable)
+                    foreach (String item in select.tableList.CheckedItems)
                     {
-                        if (string.Equals(table.TargetFileName, item))
+                        foreach (StatementTable table in DataModelManager.Instance.StatementsTable)
                         {
-                            this.generateCube(table);
-                            break;
+                            if (string.Equals(table.TargetFileName, item))
+                            {
+                                this.generateCube(table);
+                                break;
+                            }
                         }
                     }
                 }
@@ -259,15 +261,15 @@ namespace ExcelXBRLGen
                                 bool exists = false;
                                 // This merges into the existing primary domain with the same text:
                                 // values missing by DimensionItem are added, and unknown
-                                // dimensions are cloned in. exists stays true after the first
-                                // matching dimension, so later dimensions of the same domain are
-                                // not cloned in.
+                                // dimensions are cloned in. exists is reset for each dimension, so
+                                // every dimension the domain lacks is cloned in.
                                 foreach (DomainDefinition dom in elr.Primary)
                                 {
                                     if (dom.Text.Equals(domain.Text))
                                     {
                                         foreach (DimensionDefinition dim in domain.DimensionsDefinition)
                                         {
+                                            exists = false;
                                             foreach (DimensionDefinition d in dom.DimensionsDefinition)
                                             {
                                                 if (dim.Id.Equals(d.Id))
@@ -331,7 +333,12 @@ namespace ExcelXBRLGen
                                 }
                             }
                             if (!exists1)
-                                hypercube.Domains.Add((DomainDefinition)parentDomain.Clone());
+                            {
+                                DomainDefinition newDomain = (DomainDefinition)parentDomain.Clone();
+                                newDomain.DimensionsDefinition.Clear();
+                                newDomain.DimensionsDefinition.Add((DimensionDefinition)dimension.Clone());
+                                hypercube.Domains.Add(newDomain);
+                            }
 
                             destNode.Refresh();
                         }
@@ -520,7 +527,7 @@ namespace ExcelXBRLGen
                     dim.DomainDefinitionValues.Remove(item as DomainDefinitionValue);
                     this.tvwPresentation.Nodes.Remove(parent);
                 }
-                else
+                else if (item is DomainDefinition)
                 {
                     TreeNode node = this.tvwPresentation.SelectedNode;
                     if (node != null && node.Text.Equals("Base items"))
@@ -557,36 +564,38 @@ namespace ExcelXBRLGen
 
                 if (elrDef != null)
                 {
-                    DomainDialog dialog = new DomainDialog();
-                    dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
-                    dialog.SelectedDomain = elrDef.Primary;
-                    foreach (DomainDefinition dom in elrDef.Primary)
+                    using (DomainDialog dialog = new DomainDialog())
                     {
-                        foreach (DimensionDefinition dim in dom.DimensionsDefinition)
-                        {
-                            foreach (DomainDefinitionValue item in dim.DomainDefinitionValues)
-                                dialog.addSelectedValue(item);
-                        }
-                    }
-                    dialog.BlockList();
-                    if (dialog.ShowDialog() == DialogResult.OK)
-                    {
-                        elrDef.Primary.Clear();
-                        if (dialog.SelectedDomain != null && dialog.SelectedDomain.Count > 0)
-                            elrDef.Primary.Add(dialog.SelectedDomain.FirstOrDefault());
-                    }
-                    else
-                    {
-                        //BreakDown list from dialog may contain items without dimensions. These items have to be removed from the returned BreakDown list.
-                        DomainDefinitionList list = new DomainDefinitionList();
+                        dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+                        dialog.SelectedDomain = elrDef.Primary;
                         foreach (DomainDefinition dom in elrDef.Primary)
                         {
-                            if (dom.DimensionsDefinition.Count > 0)
+                            foreach (DimensionDefinition dim in dom.DimensionsDefinition)
                             {
-                                list.Add(dom);
+                                foreach (DomainDefinitionValue item in dim.DomainDefinitionValues)
+                                    dialog.addSelectedValue(item);
                             }
                         }
-                        elrDef.Primary = list;
+                        dialog.BlockList();
+                        if (dialog.ShowDialog() == DialogResult.OK)
+                        {
+                            elrDef.Primary.Clear();
+                            if (dialog.SelectedDomain != null && dialog.SelectedDomain.Count > 0)
+                                elrDef.Primary.Add(dialog.SelectedDomain.FirstOrDefault());
+                        }
+                        else
+                        {
+                            //BreakDown list from dialog may contain items without dimensions. These items have to be removed from the returned BreakDown list.
+                            DomainDefinitionList list = new DomainDefinitionList();
+                            foreach (DomainDefinition dom in elrDef.Primary)
+                            {
+                                if (dom.DimensionsDefinition.Count > 0)
+                                {
+                                    list.Add(dom);
+                                }
+                            }
+                            elrDef.Primary = list;
+                        }
                     }
                     AddHypercubes(elrDef);
                 }
@@ -646,42 +655,44 @@ namespace ExcelXBRLGen
         {
             elrDef = null;
             ELRDefinition item = propertiesGrid.SelectedObject as ELRDefinition;
-            if (item == null)
+            if (item == null && this.tvwPresentation.SelectedNode != null && this.tvwPresentation.SelectedNode.Parent != null)
                 item = ((ExcelXBRLGen.ViewModel.TreeNode)this.tvwPresentation.SelectedNode.Parent).Data as ELRDefinition;
 
             if (item != null)
             {
-                DomainDialog dialog = new DomainDialog();
-                dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
-                dialog.SelectedDomain = item.Primary;
-                foreach (DomainDefinition dom in item.Primary)
+                using (DomainDialog dialog = new DomainDialog())
                 {
-                    foreach (DimensionDefinition dim in dom.DimensionsDefinition)
-                    {
-                        foreach (DomainDefinitionValue value in dim.DomainDefinitionValues)
-                            dialog.addSelectedValue(value);
-                    }
-                }
-
-                dialog.BlockList();
-                if (dialog.ShowDialog() == DialogResult.OK)
-                {
-                    item.Primary.Clear();
-                    if (dialog.SelectedDomain != null && dialog.SelectedDomain.Count > 0)
-                        item.Primary.Add(dialog.SelectedDomain.FirstOrDefault());
-                }
-                else
-                {
-                    //BreakDown list from dialog may contain items without dimensions. These items have to be removed from the returned BreakDown list.
-                    DomainDefinitionList list = new DomainDefinitionList();
+                    dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+                    dialog.SelectedDomain = item.Primary;
                     foreach (DomainDefinition dom in item.Primary)
                     {
-                        if (dom.DimensionsDefinition.Count > 0)
+                        foreach (DimensionDefinition dim in dom.DimensionsDefinition)
                         {
-                            list.Add(dom);
+                            foreach (DomainDefinitionValue value in dim.DomainDefinitionValues)
+                                dialog.addSelectedValue(value);
                         }
                     }
-                    item.Primary = list;
+
+                    dialog.BlockList();
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        item.Primary.Clear();
+                        if (dialog.SelectedDomain != null && dialog.SelectedDomain.Count > 0)
+                            item.Primary.Add(dialog.SelectedDomain.FirstOrDefault());
+                    }
+                    else
+                    {
+                        //BreakDown list from dialog may contain items without dimensions. These items have to be removed from the returned BreakDown list.
+                        DomainDefinitionList list = new DomainDefinitionList();
+                        foreach (DomainDefinition dom in item.Primary)
+                        {
+                            if (dom.DimensionsDefinition.Count > 0)
+                            {
+                                list.Add(dom);
+                            }
+                        }
+                        item.Primary = list;
+                    }
                 }
                 // Only the first primary domain is kept, even when the cancel branch left several.
                 if (item.Primary.Count > 1)
@@ -722,7 +733,7 @@ namespace ExcelXBRLGen
         private void addHypercube()
         {
             ELRDefinition elrDef = propertiesGrid.SelectedObject as ELRDefinition;
-            if (elrDef == null)
+            if (elrDef == null && this.tvwPresentation.SelectedNode != null && this.tvwPresentation.SelectedNode.Parent != null)
                 elrDef = ((ExcelXBRLGen.ViewModel.TreeNode)this.tvwPresentation.SelectedNode.Parent).Data as ELRDefinition;
             if (elrDef != null)
             {
@@ -767,33 +778,35 @@ namespace ExcelXBRLGen
         private void addDomain()
         {            
             HypercubeDefinition hypercube = propertiesGrid.SelectedObject as HypercubeDefinition;
-            if (hypercube == null)
+            if (hypercube == null && this.tvwPresentation.SelectedNode != null && this.tvwPresentation.SelectedNode.Parent != null)
                 hypercube = ((ExcelXBRLGen.ViewModel.TreeNode)this.tvwPresentation.SelectedNode.Parent).Data as HypercubeDefinition;
             if (hypercube != null)
             {
-                DomainDialog dialog = new DomainDialog();
-                ObservableCollection<Domain> availableDomains = new ObservableCollection<Domain>();
-                foreach (DomainDefinition dom in hypercube.Domains)
+                using (DomainDialog dialog = new DomainDialog())
                 {
-                    foreach (DimensionDefinition dim in dom.DimensionsDefinition)
+                    ObservableCollection<Domain> availableDomains = new ObservableCollection<Domain>();
+                    foreach (DomainDefinition dom in hypercube.Domains)
                     {
-                        foreach (DomainDefinitionValue value in dim.DomainDefinitionValues)
-                            dialog.addSelectedValue(value);
+                        foreach (DimensionDefinition dim in dom.DimensionsDefinition)
+                        {
+                            foreach (DomainDefinitionValue value in dim.DomainDefinitionValues)
+                                dialog.addSelectedValue(value);
+                        }
                     }
-                }
-                foreach (Domain dom in DataModelManager.Instance.AvailableDomains)
-                {
-                    if (!("base items"==dom.Name.ToLower()))
-                        availableDomains.Add(dom);
-                }
-                dialog.AvailableDomains = availableDomains;
-                dialog.SelectedDomain.AddRange(hypercube.Domains);
-                if (dialog.ShowDialog() == DialogResult.OK)
-                {
-                    hypercube.Domains.Clear();
-                    foreach (DomainDefinition ddef in dialog.SelectedDomain)
+                    foreach (Domain dom in DataModelManager.Instance.AvailableDomains)
                     {
-                        hypercube.Domains.Add(ddef);
+                        if (!("base items"==dom.Name.ToLower()))
+                            availableDomains.Add(dom);
+                    }
+                    dialog.AvailableDomains = availableDomains;
+                    dialog.SelectedDomain.AddRange(hypercube.Domains);
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        hypercube.Domains.Clear();
+                        foreach (DomainDefinition ddef in dialog.SelectedDomain)
+                        {
+                            hypercube.Domains.Add(ddef);
+                        }
                     }
                 }
             }
@@ -847,40 +860,42 @@ namespace ExcelXBRLGen
         private void addMember()
         {
             DimensionDefinition parent = propertiesGrid.SelectedObject as DimensionDefinition;
-            if (parent == null)
+            if (parent == null && this.tvwPresentation.SelectedNode != null && this.tvwPresentation.SelectedNode.Parent != null)
                 parent = ((ExcelXBRLGen.ViewModel.TreeNode)this.tvwPresentation.SelectedNode.Parent).Data as DimensionDefinition;
             if (parent != null)
             {
-                AddMemberToDimensionForm dialog = new AddMemberToDimensionForm(); 
-                dialog.Dimension = parent;
-                Dictionary<string, DimensionItem> availableValues = new Dictionary<string, DimensionItem>();
-                foreach (Domain dom in DataModelManager.Instance.AvailableDomains)
+                using (AddMemberToDimensionForm dialog = new AddMemberToDimensionForm())
                 {
-                    foreach (Dimension dim in dom.Dimensions)
+                    dialog.Dimension = parent;
+                    Dictionary<string, DimensionItem> availableValues = new Dictionary<string, DimensionItem>();
+                    foreach (Domain dom in DataModelManager.Instance.AvailableDomains)
                     {
-                        if (parent.Text.Equals(dim.DomainItem.Label))
+                        foreach (Dimension dim in dom.Dimensions)
                         {
-                            List<DimensionItem> list = searchForMembers(dim.DimensionItems);
-                            foreach (DimensionItem item in list)
+                            if (parent.Text.Equals(dim.DomainItem.Label))
                             {
-                                if (!availableValues.ContainsKey(item.DomainItem.Id))
-                                {                                    
-                                    availableValues.Add(item.DomainItem.Id, item);
+                                List<DimensionItem> list = searchForMembers(dim.DimensionItems);
+                                foreach (DimensionItem item in list)
+                                {
+                                    if (!availableValues.ContainsKey(item.DomainItem.Id))
+                                    {                                    
+                                        availableValues.Add(item.DomainItem.Id, item);
+                                    }
                                 }
                             }
                         }
                     }
+                    DomainItem[] items = new DomainItem[availableValues.Count];
+                    int k = 0;
+                    foreach (KeyValuePair<string, DimensionItem> keyPair in availableValues)
+                    {
+                        items[k] = keyPair.Value.DomainItem;
+                        dialog.dictionary.Add(keyPair.Value.DomainItem.Id, keyPair.Value);
+                        k++;
+                    }
+                    dialog.Items = items;
+                    dialog.ShowDialog();
                 }
-                DomainItem[] items = new DomainItem[availableValues.Count];
-                int k = 0;
-                foreach (KeyValuePair<string, DimensionItem> keyPair in availableValues)
-                {
-                    items[k] = keyPair.Value.DomainItem;
-                    dialog.dictionary.Add(keyPair.Value.DomainItem.Id, keyPair.Value);
-                    k++;
-                }
-                dialog.Items = items;
-                dialog.ShowDialog();
                 this.tvwPresentation.Refresh();
             }
         }
@@ -949,10 +964,8 @@ namespace ExcelXBRLGen
                     {
                         dimDefList[positionDim].DomainDefinitionValues.Add(value);
 
-                        // value.Parent is set to the new dimDef even when the value joined an
-                        // existing dimension. In that case it points at a definition that is not
-                        // in the cube.
-                        value.Parent = dimDef;
+                        // The value joined an existing dimension, so that dimension is its Parent.
+                        value.Parent = dimDefList[positionDim];
                     }
                     else
                     {
@@ -1134,6 +1147,7 @@ namespace ExcelXBRLGen
                                 {
                                     foreach (DimensionDefinition dim in domain.DimensionsDefinition)
                                     {
+                                        exists = false;
                                         foreach (DimensionDefinition d in dom.DimensionsDefinition)
                                         {
                                             if (dim.Id.Equals(d.Id))
@@ -1198,7 +1212,12 @@ namespace ExcelXBRLGen
 
                             }
                             if (!exists)
-                                hypercube.Domains.Add((DomainDefinition)parentDomain.Clone());
+                            {
+                                DomainDefinition newDomain = (DomainDefinition)parentDomain.Clone();
+                                newDomain.DimensionsDefinition.Clear();
+                                newDomain.DimensionsDefinition.Add((DimensionDefinition)dimension.Clone());
+                                hypercube.Domains.Add(newDomain);
+                            }
 
                             node.Refresh();
                         }
@@ -2380,7 +2399,7 @@ namespace ExcelXBRLGen
                     }
                 }
             }
-            this.tvwPresentation.Refresh();
+            this.Refresh();
         }
 
         /// <summary>
@@ -2507,20 +2526,22 @@ namespace ExcelXBRLGen
                 }
                 else
                 {
-                    SelectValueForm dialog = new SelectValueForm(oldValueLabel, this.getAllAvailableValues());
-                    if (dialog.ShowDialog() == DialogResult.OK)
+                    using (SelectValueForm dialog = new SelectValueForm(oldValueLabel, this.getAllAvailableValues()))
                     {
-                        string newValueS = dialog.comboBox1.SelectedValue.ToString();
-                        // Parses entries built by getAllAvailableValues in the form
-                        // "[code/dimension] label". The domain code lies between "[" and "/", and
-                        // the label follows "] ". Example: "[C/D] L" gives domain "C" and value
-                        // "L". The entry text must keep this format.
-                        string newValueDomain = newValueS.Substring(newValueS.IndexOf("[") + 1, newValueS.IndexOf("/") - newValueS.IndexOf("[") - 1);
-                        string newValue = newValueS.Substring(newValueS.IndexOf("] ") + 2);
-                        result = this.getValue(newValueDomain, newValue);
-                        if (result != null)
+                        if (dialog.ShowDialog() == DialogResult.OK)
                         {
-                            values.Add(dimensionName + key, result);
+                            string newValueS = dialog.comboBox1.SelectedValue.ToString();
+                            // Parses entries built by getAllAvailableValues in the form
+                            // "[code/dimension] label". The domain code lies between "[" and "/", and
+                            // the label follows "] ". Example: "[C/D] L" gives domain "C" and value
+                            // "L". The entry text must keep this format.
+                            string newValueDomain = newValueS.Substring(newValueS.IndexOf("[") + 1, newValueS.IndexOf("/") - newValueS.IndexOf("[") - 1);
+                            string newValue = newValueS.Substring(newValueS.IndexOf("] ") + 2);
+                            result = this.getValue(newValueDomain, newValue);
+                            if (result != null)
+                            {
+                                values.Add(dimensionName + key, result);
+                            }
                         }
                     }
                 }
@@ -2699,16 +2720,18 @@ namespace ExcelXBRLGen
                 }
                 else
                 {
-                    SelectValueForm dialog = new SelectValueForm(dimensionName, this.getAllAvailableDimensions());
-                    if (dialog.ShowDialog() == DialogResult.OK)
+                    using (SelectValueForm dialog = new SelectValueForm(dimensionName, this.getAllAvailableDimensions()))
                     {
-                        string newValueS = dialog.comboBox1.SelectedValue.ToString();
-                        string newValueDomain = newValueS.Substring(newValueS.IndexOf("[") + 1, newValueS.IndexOf("]") - newValueS.IndexOf("[") - 1);
-                        string newValue = newValueS.Substring(newValueS.IndexOf("] ") + 2);
-                        result = this.getDimension(newValueDomain, newValue);
-                        if (result != null)
+                        if (dialog.ShowDialog() == DialogResult.OK)
                         {
-                            dimensions.Add(key, result);
+                            string newValueS = dialog.comboBox1.SelectedValue.ToString();
+                            string newValueDomain = newValueS.Substring(newValueS.IndexOf("[") + 1, newValueS.IndexOf("]") - newValueS.IndexOf("[") - 1);
+                            string newValue = newValueS.Substring(newValueS.IndexOf("] ") + 2);
+                            result = this.getDimension(newValueDomain, newValue);
+                            if (result != null)
+                            {
+                                dimensions.Add(key, result);
+                            }
                         }
                     }
                 }
@@ -2717,8 +2740,8 @@ namespace ExcelXBRLGen
         }
 
         /// <summary>
-        /// Matches on Name and keeps the last match. Only Text is set, so the result has no Id or
-        /// Parent.
+        /// Matches on the dimension label, as getAllAvailableDimensions lists it, and keeps the
+        /// last match. Only Text is set, so the result has no Id or Parent.
         /// </summary>
         private DimensionDefinition getDimension(string domainCode, string name)
         {
@@ -2729,11 +2752,11 @@ namespace ExcelXBRLGen
                 {
                     foreach (Dimension availableDimension in availableDomain.Dimensions)
                     {
-                        if (availableDimension.Name.Equals(name))
+                        if (availableDimension.DomainItem.Label.Equals(name))
                         {
                             result = new DimensionDefinition()
                             {
-                                Text = availableDimension.Name
+                                Text = availableDimension.DomainItem.Label
                             };
                         }
                     }
@@ -2775,14 +2798,16 @@ namespace ExcelXBRLGen
                 }
                 if (result == null)
                 {
-                    SelectValueForm dialog = new SelectValueForm(domainName, names.ToArray());
-                    if (dialog.ShowDialog() == DialogResult.OK)
+                    using (SelectValueForm dialog = new SelectValueForm(domainName, names.ToArray()))
                     {
-                        string newValue = dialog.comboBox1.SelectedValue.ToString();
-                        result = this.getDomain(newValue);
-                        if (result != null)
+                        if (dialog.ShowDialog() == DialogResult.OK)
                         {
-                            domains.Add(key, result);
+                            string newValue = dialog.comboBox1.SelectedValue.ToString();
+                            result = this.getDomain(newValue);
+                            if (result != null)
+                            {
+                                domains.Add(key, result);
+                            }
                         }
                     }
                 }

@@ -75,6 +75,77 @@ namespace ExcelXBRLGen.Tests
         }
 
         [Fact]
+        public void UpdateItemsByLabelTakesTheDimensionPickedForARenamedOne()
+        {
+            UCHypercubes pane = Pane();
+            HypercubeDefinition all = GenerateCube(pane, BuildTable("hc-pick.xsd", 70)).ExtLinkRoles[0].Hypercubes.Single();
+            Dimension types = all.Domains[0].DimensionsDefinition[0].DomainDefinitionValues[0].Dimension;
+            types.DomainItem.Label = "Kind of asset";
+
+            Choosing("[As] Kind of asset", () => Call(pane, "nameToolStripMenuItem_Click"));
+            Assert.Equal("Kind of asset", all.Domains[0].DimensionsDefinition.Single().Text);
+            Assert.Equal(new[] { "Cash at bank", "Loans" }, Values(all.Domains));
+        }
+
+        [Fact]
+        public void UpdateItemsByIdShowsTheNewItemsInTreeAndGrid()
+        {
+            UCHypercubes pane = Pane();
+            GenerateCube(pane, BuildTable("hc-reload.xsd", 80));
+            TreeView tree = Tree(pane);
+            tree.SelectedNode = tree.Nodes[tree.Nodes.Count - 1].Nodes[0].Nodes[1].Nodes[0];
+            Assert.IsType<DimensionDefinition>(Grid(pane).SelectedObject);
+
+            Call(pane, "idToolStripMenuItem_Click");
+            // The grid edits the object of the selected node, and that node shows the model as it now is.
+            Assert.Same(((ViewModel.TreeNode)tree.SelectedNode).Data, Grid(pane).SelectedObject);
+            Assert.Same(DataModelManager.Instance.StatementsHypercube.Last(), Grid(pane).SelectedObject);
+        }
+
+        [Fact]
+        public void PastedBaseItemsAddEachDimensionTheElrLacks()
+        {
+            UCHypercubes pane = Pane();
+            StatementExtLinkRole cube = GenerateCube(pane, BuildTable("hc-paste.xsd", 90));
+            ELRDefinition elr = cube.ExtLinkRoles[0];
+            // A second ELR whose base items hold the same first dimension and one more.
+            Dimension other = NewDimension("Base items", "Other items", ItemType.PrimaryItem, "Tax");
+            DomainDefinition wider = (DomainDefinition)elr.Primary[0].Clone();
+            DimensionDefinition extra = new DimensionDefinition { Text = "Other items" };
+            extra.DomainDefinitionValues.Add(new DomainDefinitionValue { Dimension = other, DimensionItem = other.DimensionItems[0] });
+            wider.DimensionsDefinition.Add(extra);
+            ELRDefinition second = new ELRDefinition();
+            second.Primary.Add(wider);
+            cube.ExtLinkRoles.Add(second);
+            TreeView tree = Tree(pane);
+            ViewModel.TreeNode statementNode = (ViewModel.TreeNode)tree.Nodes[tree.Nodes.Count - 1];
+            statementNode.Refresh();
+
+            tree.SelectedNode = statementNode.Nodes[1].Nodes[0];
+            Call(pane, "copyToolStripMenuItem_Click");
+            tree.SelectedNode = statementNode.Nodes[0];
+            Call(pane, "pasteToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Cash", "Debt", "Tax" }, Values(elr.Primary));
+        }
+
+        [Fact]
+        public void AddButtonsDoNothingWithoutAnElrHypercubeOrDimension()
+        {
+            UCHypercubes pane = Pane();
+            ELRDefinition elr = GenerateCube(pane, BuildTable("hc-none.xsd", 100)).ExtLinkRoles.Single();
+            TreeView tree = Tree(pane);
+            // A root statement node, then no node at all.
+            foreach (TreeNode selected in new[] { tree.Nodes[tree.Nodes.Count - 1], null })
+            {
+                tree.SelectedNode = selected;
+                foreach (string handler in new[] { "cmdAddPrimary_Click", "cmdAddNotAll_Click", "cmdAddDomain_Click", "cmdAddMember_Click" })
+                    Call(pane, handler);
+            }
+            Assert.Equal("Hypercube", elr.Hypercubes.Single().Name);
+            Assert.Equal(new[] { "Cash", "Debt" }, Values(elr.Primary));
+        }
+
+        [Fact]
         public void UndoAndRedoStepThroughTheEdits()
         {
             UCHypercubes pane = Pane();
@@ -120,6 +191,11 @@ namespace ExcelXBRLGen.Tests
             return (TreeView)typeof(UCHypercubes).GetField("tvwPresentation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
         }
 
+        private static PropertyGrid Grid(UCHypercubes pane)
+        {
+            return (PropertyGrid)typeof(UCHypercubes).GetField("propertiesGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
+        }
+
         private static object Call(UCHypercubes pane, string handler, params object[] args)
         {
             MethodInfo method = typeof(UCHypercubes).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
@@ -158,6 +234,26 @@ namespace ExcelXBRLGen.Tests
                 action();
             }
             return texts;
+        }
+
+        /// <summary>
+        /// Runs the action and answers each value selection it shows with the given entry and OK.
+        /// </summary>
+        private static void Choosing(string entry, Action action)
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (SelectValueForm form in System.Windows.Forms.Application.OpenForms.OfType<SelectValueForm>().Where(f => f.Modal).ToList())
+                    {
+                        form.comboBox1.SelectedItem = entry;
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                action();
+            }
         }
 
         private static IEnumerable<string> Values(DomainDefinitionList domains)
