@@ -106,6 +106,86 @@ namespace ExcelXBRLGen.Tests
             Assert.Equal(0, notAll());
         }
 
+        [Fact]
+        public void BreakdownsDialogShowsTheDimensionOfAClearedRowAndTicksEachNone()
+        {
+            HypercubeDefinition all = GenerateCube(Pane(), BuildTable("hc-none.xsd", 70)).ExtLinkRoles[0].Hypercubes.Single();
+            DimensionDefinition types = all.Domains[0].DimensionsDefinition[0];
+            Dimension type = types.DomainDefinitionValues[0].Dimension;
+            Dimension currency = AddDimension(type.Parent, "Currency", true, "EUR");
+            // The breakdown clears both of its dimensions.
+            types.DomainDefinitionValues.Clear();
+            types.DomainDefinitionValues.Add(new DomainDefinitionValue { Dimension = type, DimensionItem = null });
+            DimensionDefinition cleared = new DimensionDefinition { Text = "Currency" };
+            cleared.DomainDefinitionValues.Add(new DomainDefinitionValue { Dimension = currency, DimensionItem = null });
+            all.Domains[0].DimensionsDefinition.Add(cleared);
+
+            using (DomainDialog dialog = BreakdownsDialog(all))
+            {
+                ListBox rows = (ListBox)DialogField(dialog, "lboxSelectedValues");
+                Assert.Equal(new[] { "Clear dimension 'Asset type'", "Clear dimension 'Currency'" }, rows.Items.Cast<KeyValuePair<string, DomainDefinitionValue>>().Select(r => r.Key));
+                // Choosing a cleared row shows its dimension's domain; each "[None]" stays ticked.
+                rows.SelectedIndex = 1;
+
+                Assert.Same(type.Parent, ((ComboBox)DialogField(dialog, "cboDomains")).SelectedItem);
+                TreeView tree = (TreeView)DialogField(dialog, "tvwDimensions");
+                Assert.Equal(new[] { true, true }, tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Nodes[0].Checked));
+                Assert.Equal(new DimensionItem[] { null, null }, dialog.SelectedValues.Select(v => v.DimensionItem));
+            }
+        }
+
+        [Fact]
+        public void BreakdownsDialogTicksMembersOfADimensionWithoutDomainItemAndOfAClearedDimension()
+        {
+            HypercubeDefinition all = GenerateCube(Pane(), BuildTable("hc-region.xsd", 80)).ExtLinkRoles[0].Hypercubes.Single();
+            Domain assets = all.Domains[0].DimensionsDefinition[0].DomainDefinitionValues[0].Dimension.Parent;
+            Dimension currency = AddDimension(assets, "Currency", true, "EUR");
+            AddDimension(assets, "Region", false, "North", "South");
+            DimensionDefinition cleared = new DimensionDefinition { Text = "Currency" };
+            cleared.DomainDefinitionValues.Add(new DomainDefinitionValue { Dimension = currency, DimensionItem = null });
+            all.Domains[0].DimensionsDefinition.Add(cleared);
+
+            using (DomainDialog dialog = BreakdownsDialog(all))
+            {
+                ListBox rows = (ListBox)DialogField(dialog, "lboxSelectedValues");
+                rows.SelectedIndex = 0;
+                TreeView tree = (TreeView)DialogField(dialog, "tvwDimensions");
+                // EUR of the cleared Currency, then North and South of Region, which has no domain item.
+                tree.Nodes[1].Nodes[1].Checked = true;
+                tree.Nodes[2].Nodes[1].Checked = true;
+                tree.Nodes[2].Nodes[2].Checked = true;
+                Assert.Equal(new[] { "Asset type", "Currency", "Region" }, all.Domains[0].DimensionsDefinition.Select(d => d.Text));
+                Assert.Equal(new[] { null, "EUR" }, cleared.DomainDefinitionValues.Select(v => v.DimensionItem?.Label));
+                Assert.Equal(new[] { "North", "South" }, all.Domains[0].DimensionsDefinition[2].DomainDefinitionValues.Select(v => v.DimensionItem.Label));
+
+                tree.Nodes[2].Nodes[0].Checked = true;
+                Assert.Equal(new[] { "[As] Assets: [Asset type] Asset type / Cash at bank", "[As] Assets: [Asset type] Asset type / Loans", "Clear dimension 'Currency'",
+                    "[As] Assets: [Currency] Currency / EUR", "Clear dimension 'Region'" }, rows.Items.Cast<KeyValuePair<string, DomainDefinitionValue>>().Select(r => r.Key));
+            }
+        }
+
+        [Fact]
+        public void ValuesEditorDialogSavesATickInTheDomainOfAClickedValueAndTakesChecksAfterOneFails()
+        {
+            DimensionDefinition types = GenerateCube(Pane(), BuildTable("hc-check.xsd", 90)).ExtLinkRoles[0].Hypercubes.Single().Domains[0].DimensionsDefinition[0];
+            using (DomainDialog dialog = ValuesDialog(types.DomainDefinitionValues[0]))
+            {
+                ((ListBox)DialogField(dialog, "lboxSelectedValues")).SelectedIndex = 0;
+                ((TreeView)DialogField(dialog, "tvwDimensions")).Nodes[0].Nodes[2].Checked = true;
+                Assert.Equal(new[] { "Cash at bank", "Loans" }, dialog.SelectedValues.Select(v => v.DimensionItem.Label));
+            }
+
+            using (DomainDialog dialog = ValuesDialog(types.DomainDefinitionValues[0]))
+            {
+                // No domain was picked, so saving the value named in the cell fails; a message says so.
+                Assert.Single(Dismissing(() => dialog.SelectValue("As: Asset type/Loans")));
+                TreeView tree = (TreeView)DialogField(dialog, "tvwDimensions");
+                tree.Nodes[0].Nodes[0].Checked = true;
+                Assert.Equal(new DimensionItem[] { null }, dialog.SelectedValues.Select(v => v.DimensionItem));
+                Assert.False(tree.Nodes[0].Nodes[1].Checked);
+            }
+        }
+
         private static UCHypercubes Pane()
         {
             Assert.NotNull(AddInHost.AddIn);
@@ -195,6 +275,60 @@ namespace ExcelXBRLGen.Tests
                 }
             }
             return statement;
+        }
+
+        /// <summary>
+        /// The breakdowns dialog as "Add Breakdowns" opens it for a cube, shown.
+        /// </summary>
+        private static DomainDialog BreakdownsDialog(HypercubeDefinition hypercube)
+        {
+            DomainDialog dialog = new DomainDialog();
+            foreach (DomainDefinitionValue value in hypercube.Domains.SelectMany(d => d.DimensionsDefinition).SelectMany(d => d.DomainDefinitionValues))
+            {
+                dialog.addSelectedValue(value);
+            }
+            dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+            dialog.SelectedDomain.AddRange(hypercube.Domains);
+            dialog.Show();
+            return dialog;
+        }
+
+        /// <summary>
+        /// The dialog as the property grid's values editor opens it: the values, but no breakdown domains; shown.
+        /// </summary>
+        private static DomainDialog ValuesDialog(params DomainDefinitionValue[] values)
+        {
+            DomainDialog dialog = new DomainDialog();
+            dialog.AvailableDomains = DataModelManager.Instance.AvailableDomains;
+            dialog.SelectedValues = values.ToList();
+            dialog.Show();
+            return dialog;
+        }
+
+        private static object DialogField(DomainDialog dialog, string name)
+        {
+            return typeof(DomainDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+        }
+
+        /// <summary>
+        /// Adds a dimension with the given members to a domain; without a domain item of its own unless head is set.
+        /// </summary>
+        private static Dimension AddDimension(Domain domain, string label, bool head, params string[] members)
+        {
+            Dimension dimension = new Dimension { Name = label, Label = label };
+            if (head)
+            {
+                dimension.DomainItem = new DomainItem { Id = label, Name = label, Label = label, ItemType = ItemType.ExplicitDimension };
+                domain.Items.Add(dimension.DomainItem);
+            }
+            foreach (string member in members)
+            {
+                DomainItem item = new DomainItem { Id = member, Name = member, Label = member, ItemType = ItemType.Member };
+                domain.Items.Add(item);
+                dimension.DimensionItems.Add(new DimensionItem { DomainItem = item, Label = member });
+            }
+            domain.Dimensions.Add(dimension);
+            return dimension;
         }
 
         private static Dimension NewDimension(string domainName, string label, ItemType memberType, params string[] members)

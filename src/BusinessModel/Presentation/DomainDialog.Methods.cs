@@ -131,8 +131,12 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 DomainDefinitionValue selectedItem = ((KeyValuePair<string, DomainDefinitionValue>)this.lboxSelectedValues.SelectedItem).Value;
                 
                 // Switching the combo box and rebuilding the tree must come before the node
-                // lookup, which only searches the current tree.
-                this.cboDomains.SelectedItem = selectedItem.DimensionItem.DomainItem.Parent;
+                // lookup, which only searches the current tree. A "[None]" row has no item, so its
+                // dimension gives the domain.
+                this.cboDomains.SelectedItem = selectedItem.DimensionItem == null ? selectedItem.Dimension.Parent : selectedItem.DimensionItem.DomainItem.Parent;
+                // As a pick in the combo box does, this gives the shown domain the definition that
+                // ticks and unticks are saved into.
+                AddDomain();
                 this.refreshDimensionValuesListBox();
 
                 this.tvwDimensions.SelectedNode = getNodeFromSelectedValue(selectedItem);
@@ -149,28 +153,32 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 return;
             }
             _inCheckProcess = true;
-
-            TreeNode node = e.Node;
-            DimensionItem item = node.Tag as DimensionItem;
-
-            if (item != null)    //Node from Domain
+            try
             {
-                PrepareDimensionItem(node, item);
-            }
-            else if (e.Node.Tag == null)    //Node from Dimensions
-            {
-                // A node with a null tag is a "[None]" node, and its parent holds the Dimension.
-                Dimension dim = e.Node.Parent.Tag as Dimension;
-                if (dim != null)
+                TreeNode node = e.Node;
+                DimensionItem item = node.Tag as DimensionItem;
+
+                if (item != null)    //Node from Domain
                 {
-                    PrepareDimension(node, dim);
+                    PrepareDimensionItem(node, item);
                 }
-            } 
+                else if (e.Node.Tag == null)    //Node from Dimensions
+                {
+                    // A node with a null tag is a "[None]" node, and its parent holds the Dimension.
+                    Dimension dim = e.Node.Parent.Tag as Dimension;
+                    if (dim != null)
+                    {
+                        PrepareDimension(node, dim);
+                    }
+                } 
 
-            refreshSelectedValuesListBox();
-
-            // If a handler above throws, the flag stays set and later check events are skipped.
-            _inCheckProcess = false;
+                refreshSelectedValuesListBox();
+            }
+            finally
+            {
+                // Cleared even when a handler above throws, so later check events still run.
+                _inCheckProcess = false;
+            }
         }
         #endregion
 
@@ -194,9 +202,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             List<DomainDefinitionValue> dimensions = new List<DomainDefinitionValue>();
             foreach (DomainDefinitionValue item in _selectedValues)
             {
-                // Only one row is shown per domain item and label pair; a null DimensionItem
-                // matches only another null one.
-                if (dimensions.Where(value => value.Dimension.DomainItem.Id.Equals(item.Dimension.DomainItem.Id) &&
+                // Only one row is shown per domain item and label pair; a dimension without a
+                // domain item matches only itself, and a null DimensionItem only another null one.
+                if (dimensions.Where(value => (value.Dimension.DomainItem == null || item.Dimension.DomainItem == null ? value.Dimension == item.Dimension : value.Dimension.DomainItem.Id.Equals(item.Dimension.DomainItem.Id)) &&
                     (value.DimensionItem == null || item.DimensionItem == null ? value.DimensionItem == item.DimensionItem : value.DimensionItem.Label.Equals(item.DimensionItem.Label))).Count() == 0)
                 {
                     string domainLabel = item.Dimension.DomainItem == null ? item.Dimension.Label : item.Dimension.DomainItem.Label;
@@ -207,7 +215,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                     // A null DimensionItem is the "[None]" choice and is shown as a clear row for
                     // its dimension.
                     this.lboxSelectedValues.Items.Add(new KeyValuePair<string, DomainDefinitionValue>(
-                    item.DimensionItem == null ? string.Format("Clear dimension '{0}'", item.Dimension.DomainItem.Label) : string.Format("[{0}] {1}: [{2}] {3} / {4}", codeDomain, nameDomain, nameDimension, domainLabel, item.DimensionItem.Label), item));
+                    item.DimensionItem == null ? string.Format("Clear dimension '{0}'", domainLabel) : string.Format("[{0}] {1}: [{2}] {3} / {4}", codeDomain, nameDomain, nameDimension, domainLabel, item.DimensionItem.Label), item));
                     dimensions.Add(item);
                 }
             }
@@ -443,18 +451,20 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (itemsFound.Count() == 0)
                 {
                     DomainDefinitionValue ddv = new DomainDefinitionValue() { Dimension = DimensionItem.GetDimension(item), DimensionItem = item };
+                    // A dimension without a domain item is named by its own label, as in the list box.
+                    string dimensionLabel = ddv.Dimension.DomainItem == null ? ddv.Dimension.Label : ddv.Dimension.DomainItem.Label;
 
                     //save to model
                     DimensionDefinition dimensionDefinition = new DimensionDefinition();
                     bool elementExists = false;
 
-                    // The last definition whose text equals the domain item label, in any domain,
+                    // The last definition whose text equals the dimension label, in any domain,
                     // is reused; otherwise a new one is created and added to the current domain.
                     foreach (DomainDefinition domainDefinition in _domainDefinitionList)
                     {
                         foreach (DimensionDefinition tmpDimensionDefinition in domainDefinition.DimensionsDefinition)
                         {
-                            if (tmpDimensionDefinition.Text == ddv.Dimension.DomainItem.Label)
+                            if (tmpDimensionDefinition.Text == dimensionLabel)
                             {
                                 dimensionDefinition = tmpDimensionDefinition;
                                 elementExists = true;
@@ -462,11 +472,11 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                         }
                     }
                     // Despite its name, sameValue is true when no equal value is present yet, and
-                    // only then is the value added to the definition.
-                    bool sameValue = dimensionDefinition.DomainDefinitionValues.Where(value => value.Dimension.DomainItem.Id.Equals(ddv.Dimension.DomainItem.Id) && value.DimensionItem.Label.Equals(ddv.DimensionItem.Label)).Count() == 0;
+                    // only then is the value added to the definition. A "[None]" value equals no item.
+                    bool sameValue = dimensionDefinition.DomainDefinitionValues.Where(value => (value.Dimension.DomainItem == null || ddv.Dimension.DomainItem == null ? value.Dimension == ddv.Dimension : value.Dimension.DomainItem.Id.Equals(ddv.Dimension.DomainItem.Id)) && value.DimensionItem != null && value.DimensionItem.Label.Equals(ddv.DimensionItem.Label)).Count() == 0;
                     if (sameValue) dimensionDefinition.DomainDefinitionValues.Add(ddv);
                     ddv.Parent = dimensionDefinition;
-                    dimensionDefinition.Text = ddv.Dimension.DomainItem.Label;
+                    dimensionDefinition.Text = dimensionLabel;
                     _selectedValues.Add(ddv);
                     
 
@@ -512,10 +522,10 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         {
             bool changed = false;
 
-            // A null DimensionItem matches a null-tagged "[None]" node. The search stops at the
-            // first node that matches.
+            // A null DimensionItem matches the null-tagged "[None]" node of its dimension. The
+            // search stops at the first node that matches.
             if ((value.DimensionItem != null && checkEqual(parent.Tag as DimensionItem, value.DimensionItem)) ||
-                (value.DimensionItem == null && parent.Tag == null))
+                (value.DimensionItem == null && parent.Tag == null && checkEqual(parent.Parent.Tag as Dimension, value.Dimension)))
             {
                 parent.Checked = checkValue;
                 changed = true;
@@ -537,7 +547,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         /// </summary>
         private void refreshDimensionValuesListBox()
         {
-            // BeginUpdate defers repainting while the nodes are rebuilt.
+            // BeginUpdate defers repainting while the nodes are rebuilt; the guard flag keeps the
+            // ticks set below from running the add and remove logic.
+            _inCheckProcess = true;
             this.tvwDimensions.BeginUpdate();
             this.tvwDimensions.Nodes.Clear();
             Domain domain = this.cboDomains.SelectedValue as Domain;
@@ -556,14 +568,13 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
 
                     nodeNone = node.Nodes.Add("[None]");
                     nodeNone.Tag = null;
-                    // Checked is set while the tree is rebuilt, and AfterCheck still fires for
-                    // each node; the guard flag is not set here.
                     nodeNone.Checked = _selectedValues.Where(value => value.DimensionItem == null && checkEqual(value.Dimension, dim)).Count() > 0;
 
                     AddDomainItemsToNode(node, dim);
                 }
             }
             this.tvwDimensions.EndUpdate();
+            _inCheckProcess = false;
 
             if (this.tvwDimensions.Nodes.Count > 0)
             {
@@ -658,9 +669,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             TreeNode node = null;
             DimensionItem item = currentNode.Tag as DimensionItem;
             
-            // This is a reference comparison. A "[None]" row has a null DimensionItem, so it
-            // matches the first node with no DimensionItem tag, which is a dimension node.
-            if (item == selectedItem.DimensionItem)
+            // Items are compared by reference. A "[None]" row has a null DimensionItem, so it
+            // matches the null-tagged "[None]" node of its dimension.
+            if (selectedItem.DimensionItem == null ? currentNode.Tag == null && checkEqual(currentNode.Parent.Tag as Dimension, selectedItem.Dimension) : item == selectedItem.DimensionItem)
             {
                 node = currentNode;
             }

@@ -23,8 +23,8 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         private ObservableCollection<DomainDefinitionValue> _selectedValues;
         
         /// <summary>
-        /// Set while AfterCheck is running, so check changes made from code do not run the
-        /// selection logic again.
+        /// Set while AfterCheck is running or the tree is rebuilt, so check changes made from
+        /// code do not run the selection logic again.
         /// </summary>
         private bool _inCheckProcess;
         
