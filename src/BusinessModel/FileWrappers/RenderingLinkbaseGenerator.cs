@@ -291,17 +291,17 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                                         // "... (Dim: d1_DIM)".
                                         string dimensionName = domainDef.Id + "_" + dimensionDef.DomainDefinitionValues[0].Dimension.DomainItem.Name;
 
-                                        string dimensionSuffux = "_dim_" + dimensionName;
+                                        string dimensionSuffix = "_dim_" + dimensionName;
                                         string dimensionRelativeText = " (Dim: " + dimensionName + ")";
 
                                         ELRDefinition dimensionElr = new ELRDefinition
                                         {
 
-                                            ExtendedLinkRole = elr.ExtendedLinkRole + dimensionSuffux,
-                                            Name = elr.Name + dimensionSuffux,
-                                            Label = elr.Label + dimensionSuffux,
+                                            ExtendedLinkRole = elr.ExtendedLinkRole + dimensionSuffix,
+                                            Name = elr.Name + dimensionSuffix,
+                                            Label = elr.Label + dimensionSuffix,
                                             RoleTypeDefintion = elr.RoleTypeDefintion + dimensionRelativeText,
-                                            Id = elr.Id + dimensionSuffux
+                                            Id = elr.Id + dimensionSuffix
                                         };
                                         XmlElement el2 = createElrElement(labelDoc, dimensionElr.ExtendedLinkRole, dimensionElr.Id, dimensionElr.RoleTypeDefintion);
                                         annotationMarkup.Add(el2);
@@ -319,16 +319,16 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                             // ending "_notAll_01", and the definition gets " - Exclusion 01".
                             if (exclusionCounter != 0)
                             {
-                                string exclusionSuffux = "_" + hyperDef.Arcrole + "_" + exclusionCounter.ToString("D2");
+                                string exclusionSuffix = "_" + hyperDef.Arcrole + "_" + exclusionCounter.ToString("D2");
                                 string exclusionRelativeText = " - Exclusion " + exclusionCounter.ToString("D2");
                                 ELRDefinition exclusionElr = new ELRDefinition
                                                                  {
 
-                                                                     ExtendedLinkRole = elr.ExtendedLinkRole + exclusionSuffux,
-                                                                     Name = elr.Name + exclusionSuffux,
-                                                                     Label = elr.Label + exclusionSuffux,
+                                                                     ExtendedLinkRole = elr.ExtendedLinkRole + exclusionSuffix,
+                                                                     Name = elr.Name + exclusionSuffix,
+                                                                     Label = elr.Label + exclusionSuffix,
                                                                      RoleTypeDefintion = elr.RoleTypeDefintion + exclusionRelativeText,
-                                                                     Id = elr.Id +  exclusionSuffux
+                                                                     Id = elr.Id +  exclusionSuffix
                                                                  };
                                 XmlElement el2 = createElrElement(labelDoc, exclusionElr.ExtendedLinkRole, exclusionElr.Id, exclusionElr.RoleTypeDefintion);
                                 annotationMarkup.Add(el2);
@@ -476,12 +476,12 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             TableDefinition tableDef = axisDef.Parent;
 
             XmlDocument doc = parent.OwnerDocument;
-            XmlElement axisCord = doc.CreateElement("rend:axisCoord", "http://www.eurofiling.info/2010/rendering");
-            axisCord.SetAttribute("type", NamespaceConstants.XLINK_NS, "resource");
-            axisCord.SetAttribute("label", NamespaceConstants.XLINK_NS, axisDef.Id);
-            axisCord.SetAttribute("id", axisDef.Id);
+            XmlElement axisCoord = doc.CreateElement("rend:axisCoord", "http://www.eurofiling.info/2010/rendering");
+            axisCoord.SetAttribute("type", NamespaceConstants.XLINK_NS, "resource");
+            axisCoord.SetAttribute("label", NamespaceConstants.XLINK_NS, axisDef.Id);
+            axisCoord.SetAttribute("id", axisDef.Id);
 
-            parent.AppendChild(axisCord);
+            parent.AppendChild(axisCoord);
 
             // Arc for table-definition<->axis
             XmlElement arc = doc.CreateElement("rend:axisArc", "http://www.eurofiling.info/2010/rendering");
