@@ -115,8 +115,8 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 // Collect linkbaseRef elements.
                 List<XmlNode> annotationMarkup = new List<XmlNode>();
                 // The rendering, label and (below) definition linkbases are referenced by bare
-                // file name, so they must sit in the schema's directory. Line 577 and line 591
-                // place them there.
+                // file name, so they must sit in the schema's directory. GetRenderPath and
+                // GetLabelDocPath place them there.
                 annotationMarkup.Add(CreateLinkbaseRefElement("simple", getRenderFileName(StatementTable.TargetFileName), null, "http://www.w3.org/1999/xlink/properties/linkbase"));
                 // The language is upper-cased for the file name ("en" gives "t1-labEN.xml") but
                 // lower-cased for xml:lang values.
@@ -215,7 +215,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                         XmlElement el = createElrElement(labelDoc, elr.ExtendedLinkRole, elr.Id, elr.RoleTypeDefintion);
                         annotationMarkup.Add(el);
                         // Counts the hypercubes seen in this ELR. The first (0) adds no extra
-                        // role. Each later one adds an "exclusion" roleType, see line 266.
+                        // role. Each later one adds an "exclusion" roleType at the loop's end.
                         int exclusionCounter = 0;
                         foreach (HypercubeDefinition hyperDef in elr.Hypercubes)
                         {
@@ -416,7 +416,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
 
         /// <summary>
         /// The same root is copied for the label linkbase, so every prefix either document uses
-        /// must be declared here or added at line 167.
+        /// must be declared here or added by the namespace bindings in Generate.
         /// </summary>
         private XmlElement initLinkbaseElement(XmlDocument renderDoc)
         {
