@@ -125,7 +125,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             // Every schema using this header shares the configured dimension namespace, so the
             // dimension schema and the common schema share one target namespace.
             schemaDoc.TargetNamespace = this.Config.DimNamespace;
-            schemaDoc.Namespaces.Add("xbrldt", NamespaceConstants.XBRLDT_NS); ;
+            schemaDoc.Namespaces.Add("xbrldt", NamespaceConstants.XBRLDT_NS);
             schemaDoc.Namespaces.Add(this.Config.DimPrefix, this.Config.DimNamespace);
         }
 

@@ -595,7 +595,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             // _labelCount is an instance field that is never reset, so ids keep counting across
             // tables and across repeated Generate calls on the same instance. The first coordinate
             // gets "label_1".
-            string labelId = string.Format("label_{0}", ++_labelCount); ;
+            string labelId = string.Format("label_{0}", ++_labelCount);
            
             labelExtendedLink.AppendChild(createLabelResource(labelDoc, labelId, "http://www.xbrl.org/2008/role/label", coord.Text, language.ToLower()));
             labelExtendedLink.AppendChild(createLabelArc(labelDoc, "http://xbrl.org/arcrole/2008/element-label", locId, labelId));
