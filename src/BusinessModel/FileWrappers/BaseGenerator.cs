@@ -34,7 +34,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
         public abstract bool Generate(string language);
 
         /// <summary>
-        /// onstruct the file name of the label file
+        /// Construct the file name of the label file
         /// </summary>
         /// <param name="fileName"></param>
         /// <param name="language"></param>
@@ -231,7 +231,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
         /// Matches namespaces exactly and case-sensitively; an import without a namespace would
         /// throw here.
         /// </summary>
-        protected virtual bool doesSchemaContainsImport(XmlSchema schemaDoc, string nameSpace)
+        protected virtual bool doesSchemaContainImport(XmlSchema schemaDoc, string nameSpace)
         {
             foreach (var xo in schemaDoc.Includes)
             {

@@ -463,7 +463,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
 
                     // Imports the typed domain's namespace once per dimension schema, however many
                     // typed dimensions point to it.
-                    if (!doesSchemaContainsImport(schema, typedDomainMember.Parent.Namespace))
+                    if (!doesSchemaContainImport(schema, typedDomainMember.Parent.Namespace))
                     {
                         schema.Includes.Add(CreateSchemaImport(typedDomainMember.Parent.Namespace, relativePath));
                     }

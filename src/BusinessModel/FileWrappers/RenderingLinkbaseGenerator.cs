@@ -166,7 +166,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 // Create content of rendering file (= tableDefinition).
                 foreach (TableDefinition tableDef in StatementTable.Tables)
                 {
-                    // foreach rendering table create separete extLink element, associated with special labels.
+                    // foreach rendering table create separate extLink element, associated with special labels.
                     XmlElement tableExtLink = labelDoc.CreateElement("gen:link", NamespaceConstants.GEN_NS);
                     tableExtLink.SetAttribute("type", NamespaceConstants.XLINK_NS, "extended");
                     tableExtLink.SetAttribute("role", NamespaceConstants.XLINK_NS, tableDef.ExtendedLinkRole);
