@@ -255,7 +255,6 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             foreach (var dtGroup in XbrlDataType.TypesByName.Values
                                     .Where(dt => !string.IsNullOrEmpty(dt.SchemaLocation))
                                     .GroupBy(dt => dt.SchemaLocation)
-                                    .Select(groupDt => groupDt)
                 )
             {
                 var dt = dtGroup.First();

@@ -225,9 +225,8 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                             // never declares the same element twice.
                             if (!implicitMembers.Contains(hyperDef.Name))
                             {
-                                string fileName = StatementTable.TargetFileName;
                                 // The locator points to the element id inside the generated schema.
-                                fileName = getSchemaFileName(fileName);
+                                string fileName = getSchemaFileName(StatementTable.TargetFileName);
                                 XmlElement labelLink = labelDoc.CreateElement("link:labelLink", NamespaceConstants.LINK_NS);
                                 labelRoot.AppendChild(labelLink);
                                 labelLink.SetAttribute("type", NamespaceConstants.XLINK_NS, "extended");
@@ -539,9 +538,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             
             // Get all explicit members from axis coordinate.
             var valueList = coord.AxisCoordinateValues.Where(val => val.DimensionItem == null || val.DimensionItem.DomainItem.ItemType == ItemType.Member || val.DimensionItem.DomainItem.ItemType == ItemType.DefaultMember);
-            // Avoids enumerating the filter twice when it is already a list.
-            var enumerable = valueList as List<AxisCoordinateValue> ?? valueList.ToList();
-            foreach (var value in enumerable)
+            foreach (var value in valueList)
             {
                 XmlElement explicitDimension = doc.CreateElement("rend:explicitDimCoord", "http://www.eurofiling.info/2010/rendering");
                 explicitDimension.SetAttribute("dimension", string.Format("{0}:{1}", DataModelManager.Instance.CommonConfig.DimPrefix, value.Dimension.DomainItem.Name));
