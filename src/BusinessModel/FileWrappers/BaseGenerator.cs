@@ -425,25 +425,25 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
         {
             var subDir = Path.GetDirectoryName(sourcePath);
 			var filePart = Path.GetFileName(sourcePath);
-            var sourceDir = Path.GetDirectoryName(relativeTo);
+            var baseDir = Path.GetDirectoryName(relativeTo);
 
             var relativePath = new StringBuilder();
 
             // Plain string compare, while the prefix loop below ignores case; folders differing
             // only in case still produce a path that climbs out and back into the same folders.
-            if (subDir != sourceDir)
+            if (subDir != baseDir)
             {
                 var subDirs = new List<string>(subDir.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
-                var sourceDirs = new List<string>(sourceDir.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
+                var baseDirs = new List<string>(baseDir.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
 
                 //remove leading path elements that are equal to each other
-                while (subDirs.Count > 0 && sourceDirs.Count > 0 && subDirs[0].ToLowerInvariant() == sourceDirs[0].ToLowerInvariant())
+                while (subDirs.Count > 0 && baseDirs.Count > 0 && subDirs[0].ToLowerInvariant() == baseDirs[0].ToLowerInvariant())
                 {
                     subDirs.RemoveAt(0);
-                    sourceDirs.RemoveAt(0);
+                    baseDirs.RemoveAt(0);
                 }
                 // navigate out to base folder of source
-                for (int i = 0; i < sourceDirs.Count; i++)
+                for (int i = 0; i < baseDirs.Count; i++)
                 {
                     relativePath.Append("../");
                 }

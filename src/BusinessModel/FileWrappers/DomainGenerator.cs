@@ -56,11 +56,11 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 XmlDocument commonLabelDoc = null;
                 // The common schema and common label file are built and written only when at least
                 // one item is common; otherwise commonSchema and commonLabelDoc stay null.
-                bool hasCommonParent = Domain.Items.Where(i => i.IsCommon).Count() > 0;
+                bool hasCommonItems = Domain.Items.Where(i => i.IsCommon).Count() > 0;
                 // A domain counts as typed only when its first dimension is typed; the definition
                 // linkbase, label links and label files are then skipped.
                 bool isTypedDomain = !Domain.IsPrimaryItemsDomain && Domain.Dimensions.Count > 0 && Domain.Dimensions[0].IsTypedDimension;
-                if (hasCommonParent)
+                if (hasCommonItems)
                 {
                     commonSchema = new XmlSchema();
                     commonLabelDoc = new XmlDocument();
@@ -83,7 +83,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                 }
                 // When there is no common part, a null path is passed so no include of the common
                 // schema is requested.
-                createIncludes(schema, new string[] { hasCommonParent ? GetRelativePath(Domain.CommonSchemaFilename, Domain.SchemaFilename) : null });
+                createIncludes(schema, new string[] { hasCommonItems ? GetRelativePath(Domain.CommonSchemaFilename, Domain.SchemaFilename) : null });
 
                 // One import of the dimension schema is enough, so the loop stops at the first
                 // dimension that is not common.
@@ -125,7 +125,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                     writeDoc(labelDoc, GetLabelDocPath(Domain.SchemaFilename, language.ToUpper()));
                 }
 
-                if (hasCommonParent)
+                if (hasCommonItems)
                 {
                     writeSchema(commonSchema, Domain.CommonSchemaFilename);
                     if (!isTypedDomain)

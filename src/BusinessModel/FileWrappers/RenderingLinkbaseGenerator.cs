@@ -173,20 +173,20 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                     labelRoot.AppendChild(tableExtLink);
 
                     // Create table definition.
-                    XmlElement tableExtLink2 = renderDoc.CreateElement("gen:link", NamespaceConstants.GEN_NS);
-                    tableExtLink2.SetAttribute("type", NamespaceConstants.XLINK_NS, "extended");
-                    tableExtLink2.SetAttribute("role", NamespaceConstants.XLINK_NS, tableDef.ExtendedLinkRole);
-                    renderRoot.AppendChild(tableExtLink2);
+                    XmlElement renderExtLink = renderDoc.CreateElement("gen:link", NamespaceConstants.GEN_NS);
+                    renderExtLink.SetAttribute("type", NamespaceConstants.XLINK_NS, "extended");
+                    renderExtLink.SetAttribute("role", NamespaceConstants.XLINK_NS, tableDef.ExtendedLinkRole);
+                    renderRoot.AppendChild(renderExtLink);
                     
                     Dictionary<string, string> additionalNamespaces = new Dictionary<string, string>();
-                    // The table resource and axis coordinates are appended to tableExtLink2 inside
+                    // The table resource and axis coordinates are appended to renderExtLink inside
                     // the call. The returned arcs are appended afterwards, so in the output all
                     // resources come before all arcs.
-                    List<XmlNode> linkNodes = createTableDefinition(tableDef, tableExtLink2, additionalNamespaces, tableExtLink, language);
+                    List<XmlNode> linkNodes = createTableDefinition(tableDef, renderExtLink, additionalNamespaces, tableExtLink, language);
                   
                     foreach (XmlNode node in linkNodes)
                     {
-                      tableExtLink2.AppendChild(node);
+                      renderExtLink.AppendChild(node);
                     }
 
                     //namespace bindings.
@@ -203,7 +203,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                
                 if (hypercube != null)
                 {
-                    List<string> implicitMembers = new List<string>();
+                    List<string> declaredHypercubes = new List<string>();
                     int ELRSequenceID = 1;
                     foreach (ELRDefinition elr in hypercube.ExtLinkRoles)
                     {
@@ -223,7 +223,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                             // The label and schema element for a hypercube name are emitted only
                             // the first time that name appears, across all ELRs, so the schema
                             // never declares the same element twice.
-                            if (!implicitMembers.Contains(hyperDef.Name))
+                            if (!declaredHypercubes.Contains(hyperDef.Name))
                             {
                                 // The locator points to the element id inside the generated schema.
                                 string fileName = getSchemaFileName(StatementTable.TargetFileName);
@@ -256,10 +256,10 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                                 labelArc.SetAttribute("from", NamespaceConstants.XLINK_NS, hyperDef.Id);
                                 labelArc.SetAttribute("to", NamespaceConstants.XLINK_NS, "label_" + hyperDef.Id);
 
-                                implicitMembers.Add(hyperDef.Name);
+                                declaredHypercubes.Add(hyperDef.Name);
 
                                 XmlSchemaElement schemaEl = createHypercubeElement(labelDoc, hyperDef.Name, hyperDef.Id);
-                                implicitMembers.Add(hyperDef.Name);
+                                declaredHypercubes.Add(hyperDef.Name);
                                 // The hypercube elements enter schema.Items before the annotation,
                                 // so they precede it in the written schema.
                                 schema.Items.Add(schemaEl);
@@ -624,16 +624,16 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
 
         protected override XmlElement createLabelResource(XmlDocument doc, string labelId, string role, string value, string lang)
         {
-            XmlElement loc = doc.CreateElement("label:label", NamespaceConstants.LABEL_NS);
-            loc.SetAttribute("type", NamespaceConstants.XLINK_NS, "resource");
-            loc.SetAttribute("label", NamespaceConstants.XLINK_NS, labelId);
-            loc.SetAttribute("role", NamespaceConstants.XLINK_NS, role);
+            XmlElement labelElement = doc.CreateElement("label:label", NamespaceConstants.LABEL_NS);
+            labelElement.SetAttribute("type", NamespaceConstants.XLINK_NS, "resource");
+            labelElement.SetAttribute("label", NamespaceConstants.XLINK_NS, labelId);
+            labelElement.SetAttribute("role", NamespaceConstants.XLINK_NS, role);
             // An empty or null language omits xml:lang instead of writing an empty value.
             if (!string.IsNullOrEmpty(lang))
-                loc.SetAttribute("xml:lang", lang);
-            loc.SetAttribute("id", labelId);
-            loc.AppendChild(doc.CreateTextNode(value));
-            return loc;
+                labelElement.SetAttribute("xml:lang", lang);
+            labelElement.SetAttribute("id", labelId);
+            labelElement.AppendChild(doc.CreateTextNode(value));
+            return labelElement;
         }
 
         protected override XmlElement createLabelArc(XmlDocument doc, string arcrole, string from, string to)
