@@ -259,7 +259,6 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
                                 declaredHypercubes.Add(hyperDef.Name);
 
                                 XmlSchemaElement schemaEl = createHypercubeElement(labelDoc, hyperDef.Name, hyperDef.Id);
-                                declaredHypercubes.Add(hyperDef.Name);
                                 // The hypercube elements enter schema.Items before the annotation,
                                 // so they precede it in the written schema.
                                 schema.Items.Add(schemaEl);
