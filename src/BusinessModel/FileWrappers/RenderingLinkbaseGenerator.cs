@@ -698,7 +698,7 @@ namespace ExcelXBRLGen.BusinessModel.FileWrappers
             return string.Format("{0}.xsd", Path.GetFileNameWithoutExtension(baseFileName));
         }
 
-        #endregion union
+        #endregion
         #endregion
     }
 }
