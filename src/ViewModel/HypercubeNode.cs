@@ -18,25 +18,25 @@ namespace ExcelXBRLGen.ViewModel
 
         private const string HYPERCUBE_IMAGE_KEY = "hypercube.png";
         private const string NOTALL_IMAGE_KEY = "notall.png";
-        private HypercubeDefinition _hybercube;
+        private HypercubeDefinition _hypercube;
 
         public HypercubeDefinition Hypercube
         {
-            get => _hybercube;
+            get => _hypercube;
             set
             {
                 // A null assignment is ignored, so the node keeps its current hypercube and
                 // handler.
                 if (value != null)
                 {
-                    if (_hybercube != null)
+                    if (_hypercube != null)
                     {
                         // Unhook from the old hypercube first, or its changes would keep driving
                         // this node after reassignment.
-                        _hybercube.PropertyChanged -= _dataChangedHandler;
+                        _hypercube.PropertyChanged -= _dataChangedHandler;
                     }
-                    _hybercube = value;
-                    _hybercube.PropertyChanged += _dataChangedHandler;
+                    _hypercube = value;
+                    _hypercube.PropertyChanged += _dataChangedHandler;
                     updateText();
                     updateNodesDictionary();
                     OnPropertyChanged("Hypercube");
@@ -57,23 +57,23 @@ namespace ExcelXBRLGen.ViewModel
 
         private void updateText()
         {
-            if (_hybercube == null || string.IsNullOrEmpty(_hybercube.Label))
+            if (_hypercube == null || string.IsNullOrEmpty(_hypercube.Label))
             {
                 Text = "Hybercube";
                 return;
             }
-            Text = _hybercube.Label;
+            Text = _hypercube.Label;
         }
 
         private void updateNodesDictionary()
         {
             // Overwrites any earlier owner, because Add would throw on a duplicate key.
-            if (NodesDictionary.ContainsKey(_hybercube))
+            if (NodesDictionary.ContainsKey(_hypercube))
             {
-                NodesDictionary[_hybercube] = this;
+                NodesDictionary[_hypercube] = this;
                 return;
             }
-            NodesDictionary.Add(_hybercube, this);
+            NodesDictionary.Add(_hypercube, this);
         }
 
         public override void Refresh()
