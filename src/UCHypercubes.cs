@@ -515,28 +515,28 @@ namespace ExcelXBRLGen
                 }
                 if (item is DimensionDefinition)
                 {
-                    DimensionDefinition hypercube = item as DimensionDefinition;
-                    hypercube.Parent.DimensionsDefinition.Remove(item as DimensionDefinition);
+                    DimensionDefinition dimension = item as DimensionDefinition;
+                    dimension.Parent.DimensionsDefinition.Remove(dimension);
                     this.tvwPresentation.Nodes.Remove(this.tvwPresentation.SelectedNode);
                 }
                 if (item is DomainDefinitionValue)
                 {
-                    TreeNode parent = this.tvwPresentation.SelectedNode;
+                    TreeNode valueNode = this.tvwPresentation.SelectedNode;
                     ExcelXBRLGen.ViewModel.DimensionDefinitionNode dimNode = (this.tvwPresentation.SelectedNode.Parent as ExcelXBRLGen.ViewModel.DimensionDefinitionNode);
                     DimensionDefinition dim = dimNode.DimensionDefinition;
                     dim.DomainDefinitionValues.Remove(item as DomainDefinitionValue);
-                    this.tvwPresentation.Nodes.Remove(parent);
+                    this.tvwPresentation.Nodes.Remove(valueNode);
                 }
                 else if (item is DomainDefinition)
                 {
                     TreeNode node = this.tvwPresentation.SelectedNode;
                     if (node != null && node.Text.Equals("Base items"))
                     {
-                        ExcelXBRLGen.ViewModel.ELRDefinitionNode item2 = ((ExcelXBRLGen.ViewModel.ELRDefinitionNode)node.Parent);
-                        if (item2 != null)
+                        ExcelXBRLGen.ViewModel.ELRDefinitionNode elrNode = ((ExcelXBRLGen.ViewModel.ELRDefinitionNode)node.Parent);
+                        if (elrNode != null)
                         {
-                            ((ELRDefinition)item2.Data).Primary.Clear();
-                            item2.Refresh();
+                            ((ELRDefinition)elrNode.Data).Primary.Clear();
+                            elrNode.Refresh();
                         }
                     }
                 }
@@ -1516,19 +1516,19 @@ namespace ExcelXBRLGen
                 // The new cube is added first, then all notAll cubes are re-optimized together. It
                 // may be merged into an existing exclusion, and the message below reports that by
                 // comparing counts before and after.
-                HypercubeDefinitionList nartowList = new HypercubeDefinitionList();
+                HypercubeDefinitionList notAllList = new HypercubeDefinitionList();
 
                 foreach (HypercubeDefinition hypercube in elr.Hypercubes)
                 {
                     if (hypercube.Arcrole.Equals("notAll"))
                     {
-                        nartowList.Add(hypercube);
+                        notAllList.Add(hypercube);
                     }
                 }
-                int beforeInt = nartowList.Count;
+                int beforeInt = notAllList.Count;
 
-                nartowList = this.optimize(nartowList);
-                int afterInt = nartowList.Count;
+                notAllList = this.optimize(notAllList);
+                int afterInt = notAllList.Count;
 
                 HypercubeDefinitionList result = new HypercubeDefinitionList();
                 // The ELR's list is rebuilt as its "All" cubes followed by the optimized notAll
@@ -1543,7 +1543,7 @@ namespace ExcelXBRLGen
 
                 elr.Hypercubes = result;
 
-                foreach (HypercubeDefinition hypercube in nartowList)
+                foreach (HypercubeDefinition hypercube in notAllList)
                 {
                     elr.Hypercubes.Add(hypercube);
                 }
@@ -1573,19 +1573,19 @@ namespace ExcelXBRLGen
         {
             if (elr != null)
             {
-                HypercubeDefinitionList nartowList = new HypercubeDefinitionList();
+                HypercubeDefinitionList notAllList = new HypercubeDefinitionList();
 
                 foreach (HypercubeDefinition hypercube in elr.Hypercubes)
                 {
                     if (hypercube.Arcrole.Equals("notAll"))
                     {
-                        nartowList.Add(hypercube);
+                        notAllList.Add(hypercube);
                     }
                 }
                 
-                int beforeInt = nartowList.Count;
-                nartowList = this.optimize(nartowList);
-                int afterInt = nartowList.Count;
+                int beforeInt = notAllList.Count;
+                notAllList = this.optimize(notAllList);
+                int afterInt = notAllList.Count;
 
                 HypercubeDefinitionList result = new HypercubeDefinitionList();
                 for (int i = 0; i < elr.Hypercubes.Count; i++)
@@ -1598,7 +1598,7 @@ namespace ExcelXBRLGen
                 
                 elr.Hypercubes = result;
                 
-                foreach (HypercubeDefinition hypercube in nartowList)
+                foreach (HypercubeDefinition hypercube in notAllList)
                 {
                     elr.Hypercubes.Add(hypercube);
                 }
