@@ -611,8 +611,7 @@ namespace ExcelXBRLGen
 
         private StatementExtLinkRole getSelectedStatement()
         {
-            TreeNode tvwPresentationNode = this.tvwPresentation.SelectedNode;
-            return getStatement(tvwPresentationNode);
+            return getStatement(this.tvwPresentation.SelectedNode);
         }
 
         private StatementExtLinkRole getStatement(TreeNode initialNode)
@@ -824,8 +823,7 @@ namespace ExcelXBRLGen
 
         private HypercubeDefinition getSelectedHypercubeDef()
         {
-            TreeNode tvwPresentationNode = this.tvwPresentation.SelectedNode;
-            return getHypercubeDef(tvwPresentationNode);
+            return getHypercubeDef(this.tvwPresentation.SelectedNode);
         }
 
         /// <summary>
@@ -909,8 +907,7 @@ namespace ExcelXBRLGen
             foreach (DimensionItem item in list)
             {
                 result.Add(item);
-                List<DimensionItem> temp = searchForMembers(item.DimensionItems);
-                foreach (DimensionItem item2 in temp)
+                foreach (DimensionItem item2 in searchForMembers(item.DimensionItems))
                 {
                     result.Add(item2);
                 }                
