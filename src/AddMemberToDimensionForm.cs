@@ -59,7 +59,7 @@ namespace ExcelXBRLGen
         /// Keyed by domain item Id; every row ticked on OK must have an entry, or the lookup throws
         /// KeyNotFoundException.
         /// </summary>
-        public Dictionary<String, DimensionItem> dictionary = new Dictionary<String, DimensionItem>();
+        public Dictionary<String, DimensionItem> dimensionItemsById = new Dictionary<String, DimensionItem>();
 
         public void prepareDataGrid(Object sender, DataGridViewRowsAddedEventArgs e)
         {
@@ -69,9 +69,9 @@ namespace ExcelXBRLGen
             foreach (DimensionDefinition d in Dimension.Parent.DimensionsDefinition) {
                 if (d.Text.Equals(Dimension.Text))
                 {
-                    foreach (var phv in d.DomainDefinitionValues)
+                    foreach (var value in d.DomainDefinitionValues)
                     {
-                        selectedCodes.Add(phv.DimensionItem.DomainItem.Id);
+                        selectedCodes.Add(value.DimensionItem.DomainItem.Id);
                     }
                 }
             }
@@ -102,11 +102,11 @@ namespace ExcelXBRLGen
                 // Unvisited check cells are null.
                 if (r.Cells["Selected"].Value != null && Convert.ToBoolean(r.Cells["Selected"].Value))
                 {
-                    var domainItem = dictionary[item.Id];
+                    var dimensionItem = dimensionItemsById[item.Id];
                     Dimension.DomainDefinitionValues
                         .Add(new DomainDefinitionValue{
-                            DimensionItem = domainItem,
-                            Dimension = DimensionItem.GetDimension(domainItem),
+                            DimensionItem = dimensionItem,
+                            Dimension = DimensionItem.GetDimension(dimensionItem),
                             Parent = Dimension});
                 }
             }

@@ -888,7 +888,7 @@ namespace ExcelXBRLGen
                     foreach (KeyValuePair<string, DimensionItem> keyPair in availableValues)
                     {
                         items[k] = keyPair.Value.DomainItem;
-                        dialog.dictionary.Add(keyPair.Value.DomainItem.Id, keyPair.Value);
+                        dialog.dimensionItemsById.Add(keyPair.Value.DomainItem.Id, keyPair.Value);
                         k++;
                     }
                     dialog.Items = items;
