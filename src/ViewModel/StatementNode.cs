@@ -64,7 +64,7 @@ namespace ExcelXBRLGen.ViewModel
                     _statementExtLinkRole.PropertyChanged += _dataChangedHandler;
 
                     updateText();
-                    updateHypercubeNodesDictionary();
+                    updateExtLinkRoleNodesDictionary();
 
                     OnPropertyChanged("Statement");
                 }
@@ -121,7 +121,7 @@ namespace ExcelXBRLGen.ViewModel
             }
         }
 
-        private void updateHypercubeNodesDictionary()
+        private void updateExtLinkRoleNodesDictionary()
         {
             if (StatementNode.ExtLinkRoleNodesDictionary.ContainsKey(_statementExtLinkRole))
             {
