@@ -91,7 +91,7 @@ namespace ExcelXBRLGen.ViewModel {
 						tmpNode = DomainDefinitionValueNode.NodesDictionary[tmpProperty];
 					}
 					else {
-						tmpNode = new DomainDefinitionValueNode { DomainsDefinitionValue = tmpProperty };
+						tmpNode = new DomainDefinitionValueNode { DomainDefinitionValue = tmpProperty };
 					}
 					tmpNode.Refresh();
 					this.Nodes.Add(tmpNode);

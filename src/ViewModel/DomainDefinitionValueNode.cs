@@ -61,7 +61,7 @@ namespace ExcelXBRLGen.ViewModel
 
     public
     DomainDefinitionValue
-    DomainsDefinitionValue
+    DomainDefinitionValue
     {
       get
       {
@@ -107,7 +107,7 @@ namespace ExcelXBRLGen.ViewModel
     {
       get
       {
-        return DomainsDefinitionValue;
+        return DomainDefinitionValue;
       }
     }
 
