@@ -7,7 +7,7 @@ namespace ExcelXBRLGen.ViewModel
     public class AxisCoordinateValueNode : TreeNode
     {
         private const string DIMENSION_ITEM_IMAGE_KEY = "dimension";
-        private PropertyChangedEventHandler _dimensionChangedHandler;
+        private PropertyChangedEventHandler _valueChangedHandler;
 
         /// <summary>
         /// Shared across all nodes and keyed by model object, so entries stay until overwritten.
@@ -17,22 +17,22 @@ namespace ExcelXBRLGen.ViewModel
         public AxisCoordinateValueNode()
         {
             ImageKey = SelectedImageKey = DIMENSION_ITEM_IMAGE_KEY;
-            _dimensionChangedHandler = dataPointPropertyChanged;
+            _valueChangedHandler = valuePropertyChanged;
         }
 
-        private AxisCoordinateValue _dimensionItem;
+        private AxisCoordinateValue _axisCoordinateValue;
         public AxisCoordinateValue AxisCoordinateValue
         {
-            get { return _dimensionItem; }
+            get { return _axisCoordinateValue; }
             set
             {
                 // Assigning null is not supported: the new value is subscribed and used for the
                 // text without a null check.
-                if (!ReferenceEquals(value, _dimensionItem))
+                if (!ReferenceEquals(value, _axisCoordinateValue))
                 {
-                    if (_dimensionItem != null) _dimensionItem.PropertyChanged -= _dimensionChangedHandler;
-                    _dimensionItem = value;
-                    _dimensionItem.PropertyChanged += _dimensionChangedHandler;
+                    if (_axisCoordinateValue != null) _axisCoordinateValue.PropertyChanged -= _valueChangedHandler;
+                    _axisCoordinateValue = value;
+                    _axisCoordinateValue.PropertyChanged += _valueChangedHandler;
                     updateNodesDictionary();
                     updateNodeText();
 
@@ -44,12 +44,12 @@ namespace ExcelXBRLGen.ViewModel
         private void updateNodeText()
         {
             // Prefers the domain item's label over the dimension's own label.
-            string _dimension = _dimensionItem.Dimension.DomainItem == null ? _dimensionItem.Dimension.Label : _dimensionItem.Dimension.DomainItem.Label;
+            string dimensionLabel = _axisCoordinateValue.Dimension.DomainItem == null ? _axisCoordinateValue.Dimension.Label : _axisCoordinateValue.Dimension.DomainItem.Label;
             // No DimensionItem means this coordinate clears the dimension, for example "Clear
             // dimension 'Region'" versus "Region / North".
-            Text = _dimensionItem.DimensionItem == null ? 
-                $"Clear dimension '{_dimension}'" :
-                $"{_dimension} / {_dimensionItem.DimensionItem.Label}";
+            Text = _axisCoordinateValue.DimensionItem == null ? 
+                $"Clear dimension '{dimensionLabel}'" :
+                $"{dimensionLabel} / {_axisCoordinateValue.DimensionItem.Label}";
         }
 
         public override object Data { get => AxisCoordinateValue; }
@@ -60,7 +60,7 @@ namespace ExcelXBRLGen.ViewModel
             ExpandUp();
         }
 
-        private void dataPointPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void valuePropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             Refresh();
         }
@@ -69,8 +69,8 @@ namespace ExcelXBRLGen.ViewModel
         {
             // Re-pointing an existing key lets the newest node win for a model object shown more
             // than once.
-            if (NodesDictionary.ContainsKey(_dimensionItem)) NodesDictionary[_dimensionItem] = this;
-            else NodesDictionary.Add(_dimensionItem, this);
+            if (NodesDictionary.ContainsKey(_axisCoordinateValue)) NodesDictionary[_axisCoordinateValue] = this;
+            else NodesDictionary.Add(_axisCoordinateValue, this);
         } 
     }
 }

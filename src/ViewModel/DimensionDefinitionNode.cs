@@ -15,7 +15,7 @@ namespace ExcelXBRLGen.ViewModel {
             this.SelectedImageKey = DIMENSION_IMAGE_KEY;
 			// The handler is kept in a field so the same delegate can be detached when the
 			// definition is replaced.
-			_dimensionChangedHandler = new PropertyChangedEventHandler(dataPointPropertyChanged);
+			_dimensionChangedHandler = new PropertyChangedEventHandler(dimensionPropertyChanged);
 		}
         public DimensionDefinition DimensionDefinition {
             get {
@@ -40,7 +40,7 @@ namespace ExcelXBRLGen.ViewModel {
                 return DimensionDefinition;
             }
         }
-		private void dataPointPropertyChanged(Object sender, PropertyChangedEventArgs e) {
+		private void dimensionPropertyChanged(Object sender, PropertyChangedEventArgs e) {
 			this.Refresh();
 		}
 		/// <summary>

@@ -33,10 +33,10 @@ namespace ExcelXBRLGen.ViewModel
      DomainDefinitionValueNode>();
 
     PropertyChangedEventHandler
-      _dimensionChangedHandler;
+      _valueChangedHandler;
 
     DomainDefinitionValue
-      _dimensionItem;
+      _domainDefinitionValue;
 
     #endregion  // fields
 
@@ -51,8 +51,8 @@ namespace ExcelXBRLGen.ViewModel
 
       // The handler is stored once so the same delegate instance can later be removed from the old
       // value.
-      _dimensionChangedHandler =
-        dataPointPropertyChanged;
+      _valueChangedHandler =
+        valuePropertyChanged;
     }
 
     #endregion  // CTOR
@@ -65,28 +65,28 @@ namespace ExcelXBRLGen.ViewModel
     {
       get
       {
-        return _dimensionItem;
+        return _domainDefinitionValue;
       }
       set
       {
         // Assigning null passes this check when a value is already set, and the subscription step
         // below then throws on the null reference.
-        if(value != _dimensionItem)
+        if(value != _domainDefinitionValue)
         {
           // out with the old  ...
-          if(_dimensionItem != null)
+          if(_domainDefinitionValue != null)
           {
-            _dimensionItem.PropertyChanged -=
-              _dimensionChangedHandler;
+            _domainDefinitionValue.PropertyChanged -=
+              _valueChangedHandler;
           }
-          _dimensionItem = 
+          _domainDefinitionValue = 
             value;
 
           // ... and in with the new
-          _dimensionItem.PropertyChanged +=
-            _dimensionChangedHandler;
+          _domainDefinitionValue.PropertyChanged +=
+            _valueChangedHandler;
 
-          // Registration and text both read _dimensionItem, so they must run after the field is
+          // Registration and text both read the value field, so they must run after the field is
           // assigned.
           updateNodesDictionary();
           updateNodeText();
@@ -123,23 +123,23 @@ namespace ExcelXBRLGen.ViewModel
     updateNodeText()
     {
       string s =
-        _dimensionItem.Dimension.DomainItem != null ?
-        _dimensionItem.Dimension.DomainItem.Label :
-        _dimensionItem.Dimension.Label;
+        _domainDefinitionValue.Dimension.DomainItem != null ?
+        _domainDefinitionValue.Dimension.DomainItem.Label :
+        _domainDefinitionValue.Dimension.Label;
 
       Text =
-        _dimensionItem.DimensionItem == null ?
+        _domainDefinitionValue.DimensionItem == null ?
         string.Format(
           "Clear dimension '{0}'",
           s) :
         string.Format(
           "{0}",
-          _dimensionItem.DimensionItem.Label);
+          _domainDefinitionValue.DimensionItem.Label);
 
     }
 
     void
-    dataPointPropertyChanged(
+    valuePropertyChanged(
       object
         sender,
       PropertyChangedEventArgs
@@ -156,15 +156,15 @@ namespace ExcelXBRLGen.ViewModel
     updateNodesDictionary()
     {
       // do we already have a node with same index?
-      if(NodesDictionary.ContainsKey(_dimensionItem))
+      if(NodesDictionary.ContainsKey(_domainDefinitionValue))
       {
         // overwrite it with the new node
-        NodesDictionary[_dimensionItem] = this;
+        NodesDictionary[_domainDefinitionValue] = this;
         return;
       }
 
       // no, so this is a new val so add it
-      NodesDictionary.Add(_dimensionItem, this);
+      NodesDictionary.Add(_domainDefinitionValue, this);
     }
 
     public
