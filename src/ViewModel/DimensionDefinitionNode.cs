@@ -100,7 +100,7 @@ namespace ExcelXBRLGen.ViewModel {
 
             foreach (DimensionDefinition item in _dimension.DimensionsDefinition) {
 				DimensionDefinitionNode tmpNode = null;
-				DimensionDefinition tmpDimension = (DimensionDefinition)item;
+				DimensionDefinition tmpDimension = item;
 				if (NodesDictionary.ContainsKey(tmpDimension)) {
 					tmpNode = NodesDictionary[tmpDimension];
 				}
