@@ -11,11 +11,11 @@ namespace ExcelXBRLGen.ViewModel
     /// </summary>
     public class DomainDefinitionNode : TreeNode
     {
-        private const string DATAPOINT_IMAGE_KEY = "base.png";
-        private const string DATAPOINT_DIM_IMAGE_KEY = "base.png";
-        private System.ComponentModel.PropertyChangedEventHandler _dataPointChangedHandler;
-        private DomainDefinition _dataPoint;
-        private DimensionDefinition _dataPointValue;
+        private const string BASE_IMAGE_KEY = "base.png";
+        private const string BASE_DIM_IMAGE_KEY = "base.png";
+        private System.ComponentModel.PropertyChangedEventHandler _domainChangedHandler;
+        private DomainDefinition _domain;
+        private DimensionDefinition _dimension;
 
         /// <summary>
         /// Static maps from model item to its node, shared by every tree in the process; a node is
@@ -27,76 +27,76 @@ namespace ExcelXBRLGen.ViewModel
         
         public DomainDefinitionNode()
         {
-            this.ImageKey = DATAPOINT_IMAGE_KEY;
-            this.SelectedImageKey = DATAPOINT_IMAGE_KEY;
+            this.ImageKey = BASE_IMAGE_KEY;
+            this.SelectedImageKey = BASE_IMAGE_KEY;
             // The handler is stored once so the same delegate instance can be unsubscribed when
             // the bound item is replaced.
-            _dataPointChangedHandler = dataPointPropertyChanged;
+            _domainChangedHandler = domainPropertyChanged;
         }
 
-        public DomainDefinition DataPoint
+        public DomainDefinition Domain
         {
             get
             {
-                return _dataPoint;
+                return _domain;
             }
 
             set
             {
-                if (value != _dataPoint)
+                if (value != _domain)
                 {
-                    if (_dataPoint != null)
+                    if (_domain != null)
                     {
                         // Detach from the old item first, or it would keep this node alive and
                         // keep refreshing it.
-                        _dataPoint.PropertyChanged -= _dataPointChangedHandler;
+                        _domain.PropertyChanged -= _domainChangedHandler;
                     }
 
-                    _dataPoint = value;
+                    _domain = value;
 
                     // Assigning null throws here, because the new value is dereferenced without a
                     // check.
-                    _dataPoint.PropertyChanged += _dataPointChangedHandler;
+                    _domain.PropertyChanged += _domainChangedHandler;
 
                     // Registration runs after the field is set, so the map is keyed by the new
                     // item; the old item's entry is left in place.
                     updateNodesDictionary();
 
-                    this.Text = String.Format("{0}", _dataPoint.Text);
+                    this.Text = String.Format("{0}", _domain.Text);
 
 
-                    OnPropertyChanged("DataPoint");
+                    OnPropertyChanged("Domain");
                 }
             }
         }
 
-        public DimensionDefinition DataPointValue
+        public DimensionDefinition Dimension
         {
             get
             {
-                return _dataPointValue;
+                return _dimension;
             }
 
             set
             {
-                if (value != _dataPointValue)
+                if (value != _dimension)
                 {
-                    if (_dataPointValue != null)
+                    if (_dimension != null)
                     {
-                        _dataPointValue.PropertyChanged -= _dataPointChangedHandler;
+                        _dimension.PropertyChanged -= _domainChangedHandler;
                     }
 
-                    _dataPointValue = value;
+                    _dimension = value;
 
-                    _dataPointValue.PropertyChanged += _dataPointChangedHandler;
+                    _dimension.PropertyChanged += _domainChangedHandler;
 
                     updateNodesDictionary();
 
-                    // The label comes from DataPoint, not from DataPointValue, so this throws if
-                    // DataPoint has not been set yet.
-                    this.Text = String.Format("{0}", _dataPoint.Text);
+                    // The label comes from Domain, not from Dimension, so this throws if
+                    // Domain has not been set yet.
+                    this.Text = String.Format("{0}", _domain.Text);
 
-                    OnPropertyChanged("DataPointValue");
+                    OnPropertyChanged("Dimension");
                 }
             }
         }
@@ -105,11 +105,11 @@ namespace ExcelXBRLGen.ViewModel
         {
             get
             {
-                return this.DataPoint;
+                return this.Domain;
             }
         }
 
-        private void dataPointPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void domainPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             this.Refresh();
         }
@@ -122,27 +122,27 @@ namespace ExcelXBRLGen.ViewModel
         private void updateNodesDictionary()
         {
 
-            if (DataPoint != null)
+            if (Domain != null)
             {
-                if (NodesDictionary.ContainsKey(_dataPoint))
+                if (NodesDictionary.ContainsKey(_domain))
                 {
-                    NodesDictionary[_dataPoint] = this;
+                    NodesDictionary[_domain] = this;
                 }
                 else
                 {
-                    NodesDictionary.Add(_dataPoint, this);
+                    NodesDictionary.Add(_domain, this);
                 }
             }
 
-            if (DataPointValue != null)
+            if (Dimension != null)
             {
-                if (NodesDictionaryDim.ContainsKey(_dataPointValue))
+                if (NodesDictionaryDim.ContainsKey(_dimension))
                 {
-                    NodesDictionaryDim[_dataPointValue] = this;
+                    NodesDictionaryDim[_dimension] = this;
                 }
                 else
                 {
-                    NodesDictionaryDim.Add(_dataPointValue, this);
+                    NodesDictionaryDim.Add(_dimension, this);
                 }
             }
 
@@ -150,23 +150,23 @@ namespace ExcelXBRLGen.ViewModel
         }
 
         /// <summary>
-        /// Requires DataPoint to be set and its DomainsDefinition to be non-null; only
+        /// Requires Domain to be set and its DomainsDefinition to be non-null; only
         /// DimensionsDefinition is checked for null.
         /// </summary>
         public override void Refresh()
         {
-            this.ImageKey = DATAPOINT_IMAGE_KEY;
-            this.SelectedImageKey = DATAPOINT_IMAGE_KEY;
+            this.ImageKey = BASE_IMAGE_KEY;
+            this.SelectedImageKey = BASE_IMAGE_KEY;
 
-            this.Text = String.Format("{0}", _dataPoint.Text);
+            this.Text = String.Format("{0}", _domain.Text);
 
             // Refresh children nodes
             this.Nodes.Clear();
 
             DimensionDefinitionNode dimensionDefinitionNode;
-            if (DataPoint.DimensionsDefinition != null && DataPoint.DimensionsDefinition.Count > 0)
+            if (Domain.DimensionsDefinition != null && Domain.DimensionsDefinition.Count > 0)
             {
-                foreach (DimensionDefinition tDimensionDefinition in DataPoint.DimensionsDefinition)
+                foreach (DimensionDefinition tDimensionDefinition in Domain.DimensionsDefinition)
                 {
                     dimensionDefinitionNode = null;
 
@@ -186,23 +186,23 @@ namespace ExcelXBRLGen.ViewModel
                 }
             }
 
-            DomainDefinitionNode tDataPointNode;
+            DomainDefinitionNode tDomainNode;
 
-            foreach (DomainDefinition tDataPoint in DataPoint.DomainsDefinition)
+            foreach (DomainDefinition tDomain in Domain.DomainsDefinition)
             {
-                tDataPointNode = null;
+                tDomainNode = null;
 
-                if (NodesDictionary.ContainsKey(tDataPoint))
+                if (NodesDictionary.ContainsKey(tDomain))
                 {
-                    tDataPointNode = NodesDictionary[tDataPoint];
+                    tDomainNode = NodesDictionary[tDomain];
                 }
                 else
                 {
-                    tDataPointNode = new DomainDefinitionNode { DataPoint = tDataPoint };
+                    tDomainNode = new DomainDefinitionNode { Domain = tDomain };
                 }
 
-                tDataPointNode.Refresh();
-                this.Nodes.Add(tDataPointNode);
+                tDomainNode.Refresh();
+                this.Nodes.Add(tDomainNode);
             }
         }
     }

@@ -87,7 +87,7 @@ namespace ExcelXBRLGen.ViewModel
                 }
                 else
                 {
-                    node = new DomainDefinitionNode { DataPoint = primary };
+                    node = new DomainDefinitionNode { Domain = primary };
                 }
                 node.Refresh();
                 Nodes.Add(node);
