@@ -15,7 +15,7 @@ namespace ExcelXBRLGen.ViewModel {
             this.SelectedImageKey = DIMENSION_IMAGE_KEY;
 			// The handler is kept in a field so the same delegate can be detached when the
 			// definition is replaced.
-			_dimensionChangedHandler = new PropertyChangedEventHandler(dataPointPropertyChanged);
+			_dimensionChangedHandler = new PropertyChangedEventHandler(dimensionPropertyChanged);
 		}
         public DimensionDefinition DimensionDefinition {
             get {
@@ -40,7 +40,7 @@ namespace ExcelXBRLGen.ViewModel {
                 return DimensionDefinition;
             }
         }
-		private void dataPointPropertyChanged(Object sender, PropertyChangedEventArgs e) {
+		private void dimensionPropertyChanged(Object sender, PropertyChangedEventArgs e) {
 			this.Refresh();
 		}
 		/// <summary>
@@ -91,7 +91,7 @@ namespace ExcelXBRLGen.ViewModel {
 						tmpNode = DomainDefinitionValueNode.NodesDictionary[tmpProperty];
 					}
 					else {
-						tmpNode = new DomainDefinitionValueNode { DomainsDefinitionValue = tmpProperty };
+						tmpNode = new DomainDefinitionValueNode { DomainDefinitionValue = tmpProperty };
 					}
 					tmpNode.Refresh();
 					this.Nodes.Add(tmpNode);
@@ -100,7 +100,7 @@ namespace ExcelXBRLGen.ViewModel {
 
             foreach (DimensionDefinition item in _dimension.DimensionsDefinition) {
 				DimensionDefinitionNode tmpNode = null;
-				DimensionDefinition tmpDimension = (DimensionDefinition)item;
+				DimensionDefinition tmpDimension = item;
 				if (NodesDictionary.ContainsKey(tmpDimension)) {
 					tmpNode = NodesDictionary[tmpDimension];
 				}
