@@ -535,8 +535,8 @@ namespace ExcelXBRLGen
                 {
                     // A coordinate value has no Parent used here, so its owner is taken from the
                     // parent node in the tree.
-                    AxisCoordinate coordinines = ((ExcelXBRLGen.ViewModel.AxisCoordinateNode)tvwPresentation.SelectedNode.Parent).DataPoint;
-                    coordinines.AxisCoordinateValues.Remove(item as AxisCoordinateValue);
+                    AxisCoordinate coordinate = ((ExcelXBRLGen.ViewModel.AxisCoordinateNode)tvwPresentation.SelectedNode.Parent).DataPoint;
+                    coordinate.AxisCoordinateValues.Remove(item as AxisCoordinateValue);
                 }
                 // The item is unregistered from the sheet selection after it is removed from the
                 // model, and the property grid is then resynchronised with the tree.
@@ -791,10 +791,10 @@ namespace ExcelXBRLGen
         private AxisDefinition addAxisDef(AxisType axisType,TableDefinition tableDef)
         {
             AxisDefinition axis = null;
-            Excel.Workbook actvieWkBk = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
-            if (actvieWkBk != null && actvieWkBk.Sheets.Count > 0)
+            Excel.Workbook activeWorkbook = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
+            if (activeWorkbook != null && activeWorkbook.Sheets.Count > 0)
             {
-                Excel.Worksheet activeSheet = (Excel.Worksheet)actvieWkBk.ActiveSheet;
+                Excel.Worksheet activeSheet = (Excel.Worksheet)activeWorkbook.ActiveSheet;
                 axis = new BusinessModel.Presentation.AxisDefinition();
                 axis.AxisType = axisType;
                 // The axis is added to the table before parsing. When parsing fails it stays in
@@ -1128,13 +1128,13 @@ namespace ExcelXBRLGen
                 ac.AxisCoordinateValues.Remove(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate accord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate;
+            ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate;
             if (e.Effect == DragDropEffects.Copy)
             {   
-                accord.AxisCoordinateValues.Add(draggedCopy as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
+                target.AxisCoordinateValues.Add(draggedCopy as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
             }
             else
-                accord.AxisCoordinateValues.Add(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
+                target.AxisCoordinateValues.Add(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
                       
         }
 
@@ -1146,13 +1146,13 @@ namespace ExcelXBRLGen
                 ac.AxisCoordinates.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent accord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent;
+            ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent;
             if (e.Effect == DragDropEffects.Copy)
             {
-                accord.AxisCoordinates.Add(draggedCopy);
+                target.AxisCoordinates.Add(draggedCopy);
             }
             else
-                accord.AxisCoordinates.Add(draggedData);
+                target.AxisCoordinates.Add(draggedData);
 
         }
 
@@ -1164,13 +1164,13 @@ namespace ExcelXBRLGen
                 td.Axises.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.TableDefinition tdcord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.TableDefinition;
+            ExcelXBRLGen.BusinessModel.Presentation.TableDefinition target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.TableDefinition;
             if (e.Effect == DragDropEffects.Copy)
             {
-                tdcord.Axises.Add(draggedCopy);
+                target.Axises.Add(draggedCopy);
             }
             else
-                tdcord.Axises.Add(draggedData);
+                target.Axises.Add(draggedData);
 
         }
 
@@ -1182,13 +1182,13 @@ namespace ExcelXBRLGen
                 st.Tables.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.StatementTable stcord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.StatementTable;
+            ExcelXBRLGen.BusinessModel.Presentation.StatementTable target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.StatementTable;
             if (e.Effect == DragDropEffects.Copy)
             {
-                stcord.Tables.Add(draggedCopy);
+                target.Tables.Add(draggedCopy);
             }
             else
-                stcord.Tables.Add(draggedData);
+                target.Tables.Add(draggedData);
 
         }
 
@@ -1231,11 +1231,11 @@ namespace ExcelXBRLGen
 
             if (coord != null)
             {
-                Excel.Workbook actvieWkBk = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
+                Excel.Workbook activeWorkbook = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
                 
-                if (actvieWkBk != null && actvieWkBk.Sheets.Count > 0)
+                if (activeWorkbook != null && activeWorkbook.Sheets.Count > 0)
                 {
-                    Excel.Worksheet activeSheet = (Excel.Worksheet)actvieWkBk.ActiveSheet;
+                    Excel.Worksheet activeSheet = (Excel.Worksheet)activeWorkbook.ActiveSheet;
                     Excel.Range rng = (Excel.Range)BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.Selection;
 
                     foreach (Excel.Range area in rng.Areas)
@@ -1621,11 +1621,11 @@ namespace ExcelXBRLGen
                     {
                         if (dimension.DomainItem.Name.Equals(dimensionCode))
                         {
-                            DimensionItem result2 = findValueByName(value, dimension);
-                            if (result2 != null)
+                            DimensionItem dimensionItem = findValueByName(value, dimension);
+                            if (dimensionItem != null)
                             {
                                 result = new AxisCoordinateValue();
-                                result.DimensionItem = result2;
+                                result.DimensionItem = dimensionItem;
                                 result.Dimension = dimension;
                                 found=true;
                                 break;
@@ -1690,11 +1690,11 @@ namespace ExcelXBRLGen
                         {
                             if (dimension.DomainItem.Name.Equals(dimensionName))
                             {
-                                DimensionItem result2 = findValueByName(valueName, dimension);
-                                if (result2 != null)
+                                DimensionItem dimensionItem = findValueByName(valueName, dimension);
+                                if (dimensionItem != null)
                                 {
                                     result = new AxisCoordinateValue();
-                                    result.DimensionItem = result2;
+                                    result.DimensionItem = dimensionItem;
                                     result.Dimension = dimension;
                                     found=true;
                                     break;
@@ -1749,11 +1749,11 @@ namespace ExcelXBRLGen
                     {
                         if (dimension.DomainItem.Name.Equals(dimensionName))
                         {
-                            DimensionItem result2 = findValueById(id, dimension);
-                            if (result2 != null)
+                            DimensionItem dimensionItem = findValueById(id, dimension);
+                            if (dimensionItem != null)
                             {
                                 result = new AxisCoordinateValue();
-                                result.DimensionItem = result2;
+                                result.DimensionItem = dimensionItem;
                                 result.Dimension = dimension;
                                 // A value found by id is cached only at its first sighting, under
                                 // dimension name plus id. Each later value with that key is a
