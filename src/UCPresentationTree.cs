@@ -579,7 +579,7 @@ namespace ExcelXBRLGen
             tvwPresentation.Nodes.Add(statementNode);
             this.tvwPresentation.SelectedNode = statementNode;
             statementNode.Refresh();
-            return (TreeNode)statementNode;
+            return statementNode;
         }
 
 
@@ -1008,7 +1008,7 @@ namespace ExcelXBRLGen
                                 if (headRange != lastHeadRanges[arrayIndex])
                                 {
                                     AxisCoordinate axisCoordinate = new AxisCoordinate();
-                                    axisCoordinate.Text = ((object)firstCell.Text).ToString();
+                                    axisCoordinate.Text = firstCell.Text.ToString();
                                     axisCoordinate.ExcelLocation = firstCell.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null);
                                  
                                     parentArray[arrayIndex].AxisCoordinates.Add(axisCoordinate);
