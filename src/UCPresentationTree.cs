@@ -246,8 +246,7 @@ namespace ExcelXBRLGen
             if (coord != null)
             {
                 Microsoft.Office.Interop.Excel.Range cell = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveCell;
-                string value = (string)cell.Text;
-                coord.CoordinateReference = value;
+                coord.CoordinateReference = (string)cell.Text;
                 propertiesGrid.Refresh();
             }
         }
@@ -589,8 +588,7 @@ namespace ExcelXBRLGen
         /// <returns> Selected statement</returns>
         private StatementTable getSelectedStatement()
         {
-            TreeNode selNode = this.tvwPresentation.SelectedNode;
-            return getStatement(selNode);
+            return getStatement(this.tvwPresentation.SelectedNode);
         }
 
         /// <summary>
@@ -664,8 +662,7 @@ namespace ExcelXBRLGen
         /// <returns>TableDefinition</returns>
         private TableDefinition getSelectedTableDef()
         {
-            TreeNode selNode = this.tvwPresentation.SelectedNode;
-            return getTableDef(selNode);
+            return getTableDef(this.tvwPresentation.SelectedNode);
         }
 
         /// <summary>
@@ -957,8 +954,7 @@ namespace ExcelXBRLGen
             string pattern = @"(?'before'.*?)(?'after'\.{2,})$";
             string replacement = "${before}";
             Regex rgx = new Regex(pattern);
-            string result = rgx.Replace(inString, replacement);
-            return result;
+            return rgx.Replace(inString, replacement);
         }
 
 
