@@ -996,7 +996,7 @@ namespace ExcelXBRLGen
                             for (int col = colStart; col < colEnd; col++)
                             {
                                 Excel.Range firstCell = (Excel.Range)sheet.Cells[row, col];
-                                string headRange = firstCell.MergeArea.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null); ;
+                                string headRange = firstCell.MergeArea.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null);
                                
                                 // A merge that spans several columns starts only at its first
                                 // column, because col jumps past the rest of the merge further
@@ -1486,7 +1486,7 @@ namespace ExcelXBRLGen
             return result;            
         }
 
-        #region reaload statement tables
+        #region reload statement tables
 
         private void idToolStripMenuItem_Click(object sender, EventArgs e)
         {
