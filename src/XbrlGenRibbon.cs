@@ -196,12 +196,12 @@ namespace ExcelXBRLGen
             {
                 // Tag was filled with a Domain in reloadDomainsCombo; any other object leaves the
                 // button doing nothing.
-                Domain domPrime = rddi.Tag as Domain;
-                if (domPrime != null) // this should never ever happen, but just-in-case-coding...
+                Domain domain = rddi.Tag as Domain;
+                if (domain != null) // this should never ever happen, but just-in-case-coding...
                 {
-                    frmEditDomainItems dlgDimPrime = new frmEditDomainItems();
-                    dlgDimPrime.Domain = domPrime;  // we only need one domain
-                    dlgDimPrime.Show();
+                    frmEditDomainItems dlgDomainItems = new frmEditDomainItems();
+                    dlgDomainItems.Domain = domain;  // we only need one domain
+                    dlgDomainItems.Show();
                 }
             }
         }
@@ -218,7 +218,7 @@ namespace ExcelXBRLGen
             // Clear the dropdown first so a repeated DomainsChanged does not add the same domains
             // twice.
             this.cboDom.Items.Clear();
-             var items3 = DataModelManager.Instance.AvailableDomains
+             var dropDownItems = DataModelManager.Instance.AvailableDomains
                 .Select(d =>
                 {
                     // The Domain object goes into Tag so cmdEditOneDimension_Click can get it back
@@ -230,7 +230,7 @@ namespace ExcelXBRLGen
                     };
                     return rddi3;
                 });
-            foreach (var item in items3)
+            foreach (var item in dropDownItems)
             {
                 this.cboDom.Items.Add(item);
             }
