@@ -125,8 +125,7 @@ namespace ExcelXBRLGen
             var prefix = item.Dimension.DomainItem == null? 
                             item.Dimension.Label : 
                             item.Dimension.DomainItem.Label;
-            var result = $"{prefix + " [" + item.Dimension.DomainItem?.Parent?.Code + "/" + item.Dimension.DomainItem?.Name + "]"} ## {item.DimensionItem.Label + " [" + item.DimensionItem.DomainItem.Id + "]" }";
-            return result;
+            return $"{prefix + " [" + item.Dimension.DomainItem?.Parent?.Code + "/" + item.Dimension.DomainItem?.Name + "]"} ## {item.DimensionItem.Label + " [" + item.DimensionItem.DomainItem.Id + "]" }";
         }
 
 

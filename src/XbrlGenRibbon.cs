@@ -223,12 +223,11 @@ namespace ExcelXBRLGen
                 {
                     // The Domain object goes into Tag so cmdEditOneDimension_Click can get it back
                     // from the selected item.
-                    var rddi3 = new RibbonDropDownItem()  // we have to use a complex lambda here to populate the datatype properly for the dropdown
+                    return new RibbonDropDownItem()  // we have to use a complex lambda here to populate the datatype properly for the dropdown
                     {
                         Label = d.Name,
                         Tag = d
                     };
-                    return rddi3;
                 });
             foreach (var item in dropDownItems)
             {
