@@ -225,7 +225,7 @@ namespace ExcelXBRLGen
             }
         }
 
-        #region ContexMenu
+        #region ContextMenu
 
         private void itemIsAbstractToolStripMenuItem_Click(object sender, EventArgs e)
         {
