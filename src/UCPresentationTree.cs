@@ -225,7 +225,7 @@ namespace ExcelXBRLGen
             }
         }
 
-        #region ContexMenu
+        #region ContextMenu
 
         private void itemIsAbstractToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -246,8 +246,7 @@ namespace ExcelXBRLGen
             if (coord != null)
             {
                 Microsoft.Office.Interop.Excel.Range cell = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveCell;
-                string value = (string)cell.Text;
-                coord.CoordinateReference = value;
+                coord.CoordinateReference = (string)cell.Text;
                 propertiesGrid.Refresh();
             }
         }
@@ -535,8 +534,8 @@ namespace ExcelXBRLGen
                 {
                     // A coordinate value has no Parent used here, so its owner is taken from the
                     // parent node in the tree.
-                    AxisCoordinate coordinines = ((ExcelXBRLGen.ViewModel.AxisCoordinateNode)tvwPresentation.SelectedNode.Parent).DataPoint;
-                    coordinines.AxisCoordinateValues.Remove(item as AxisCoordinateValue);
+                    AxisCoordinate coordinate = ((ExcelXBRLGen.ViewModel.AxisCoordinateNode)tvwPresentation.SelectedNode.Parent).DataPoint;
+                    coordinate.AxisCoordinateValues.Remove(item as AxisCoordinateValue);
                 }
                 // The item is unregistered from the sheet selection after it is removed from the
                 // model, and the property grid is then resynchronised with the tree.
@@ -579,7 +578,7 @@ namespace ExcelXBRLGen
             tvwPresentation.Nodes.Add(statementNode);
             this.tvwPresentation.SelectedNode = statementNode;
             statementNode.Refresh();
-            return (TreeNode)statementNode;
+            return statementNode;
         }
 
 
@@ -589,8 +588,7 @@ namespace ExcelXBRLGen
         /// <returns> Selected statement</returns>
         private StatementTable getSelectedStatement()
         {
-            TreeNode selNode = this.tvwPresentation.SelectedNode;
-            return getStatement(selNode);
+            return getStatement(this.tvwPresentation.SelectedNode);
         }
 
         /// <summary>
@@ -664,8 +662,7 @@ namespace ExcelXBRLGen
         /// <returns>TableDefinition</returns>
         private TableDefinition getSelectedTableDef()
         {
-            TreeNode selNode = this.tvwPresentation.SelectedNode;
-            return getTableDef(selNode);
+            return getTableDef(this.tvwPresentation.SelectedNode);
         }
 
         /// <summary>
@@ -791,10 +788,10 @@ namespace ExcelXBRLGen
         private AxisDefinition addAxisDef(AxisType axisType,TableDefinition tableDef)
         {
             AxisDefinition axis = null;
-            Excel.Workbook actvieWkBk = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
-            if (actvieWkBk != null && actvieWkBk.Sheets.Count > 0)
+            Excel.Workbook activeWorkbook = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
+            if (activeWorkbook != null && activeWorkbook.Sheets.Count > 0)
             {
-                Excel.Worksheet activeSheet = (Excel.Worksheet)actvieWkBk.ActiveSheet;
+                Excel.Worksheet activeSheet = (Excel.Worksheet)activeWorkbook.ActiveSheet;
                 axis = new BusinessModel.Presentation.AxisDefinition();
                 axis.AxisType = axisType;
                 // The axis is added to the table before parsing. When parsing fails it stays in
@@ -957,8 +954,7 @@ namespace ExcelXBRLGen
             string pattern = @"(?'before'.*?)(?'after'\.{2,})$";
             string replacement = "${before}";
             Regex rgx = new Regex(pattern);
-            string result = rgx.Replace(inString, replacement);
-            return result;
+            return rgx.Replace(inString, replacement);
         }
 
 
@@ -1000,7 +996,7 @@ namespace ExcelXBRLGen
                             for (int col = colStart; col < colEnd; col++)
                             {
                                 Excel.Range firstCell = (Excel.Range)sheet.Cells[row, col];
-                                string headRange = firstCell.MergeArea.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null); ;
+                                string headRange = firstCell.MergeArea.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null);
                                
                                 // A merge that spans several columns starts only at its first
                                 // column, because col jumps past the rest of the merge further
@@ -1008,7 +1004,7 @@ namespace ExcelXBRLGen
                                 if (headRange != lastHeadRanges[arrayIndex])
                                 {
                                     AxisCoordinate axisCoordinate = new AxisCoordinate();
-                                    axisCoordinate.Text = ((object)firstCell.Text).ToString();
+                                    axisCoordinate.Text = firstCell.Text.ToString();
                                     axisCoordinate.ExcelLocation = firstCell.get_Address(true, true, Excel.XlReferenceStyle.xlA1, null, null);
                                  
                                     parentArray[arrayIndex].AxisCoordinates.Add(axisCoordinate);
@@ -1128,13 +1124,13 @@ namespace ExcelXBRLGen
                 ac.AxisCoordinateValues.Remove(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate accord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate;
+            ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinate;
             if (e.Effect == DragDropEffects.Copy)
             {   
-                accord.AxisCoordinateValues.Add(draggedCopy as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
+                target.AxisCoordinateValues.Add(draggedCopy as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
             }
             else
-                accord.AxisCoordinateValues.Add(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
+                target.AxisCoordinateValues.Add(draggedData as ExcelXBRLGen.BusinessModel.Presentation.AxisCoordinateValue);
                       
         }
 
@@ -1146,13 +1142,13 @@ namespace ExcelXBRLGen
                 ac.AxisCoordinates.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent accord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent;
+            ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.IAxisCoordinateParent;
             if (e.Effect == DragDropEffects.Copy)
             {
-                accord.AxisCoordinates.Add(draggedCopy);
+                target.AxisCoordinates.Add(draggedCopy);
             }
             else
-                accord.AxisCoordinates.Add(draggedData);
+                target.AxisCoordinates.Add(draggedData);
 
         }
 
@@ -1164,13 +1160,13 @@ namespace ExcelXBRLGen
                 td.Axises.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.TableDefinition tdcord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.TableDefinition;
+            ExcelXBRLGen.BusinessModel.Presentation.TableDefinition target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.TableDefinition;
             if (e.Effect == DragDropEffects.Copy)
             {
-                tdcord.Axises.Add(draggedCopy);
+                target.Axises.Add(draggedCopy);
             }
             else
-                tdcord.Axises.Add(draggedData);
+                target.Axises.Add(draggedData);
 
         }
 
@@ -1182,13 +1178,13 @@ namespace ExcelXBRLGen
                 st.Tables.Remove(draggedData);
 
             }
-            ExcelXBRLGen.BusinessModel.Presentation.StatementTable stcord = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.StatementTable;
+            ExcelXBRLGen.BusinessModel.Presentation.StatementTable target = currentTreeNode.Data as ExcelXBRLGen.BusinessModel.Presentation.StatementTable;
             if (e.Effect == DragDropEffects.Copy)
             {
-                stcord.Tables.Add(draggedCopy);
+                target.Tables.Add(draggedCopy);
             }
             else
-                stcord.Tables.Add(draggedData);
+                target.Tables.Add(draggedData);
 
         }
 
@@ -1231,11 +1227,11 @@ namespace ExcelXBRLGen
 
             if (coord != null)
             {
-                Excel.Workbook actvieWkBk = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
+                Excel.Workbook activeWorkbook = BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.ActiveWorkbook;
                 
-                if (actvieWkBk != null && actvieWkBk.Sheets.Count > 0)
+                if (activeWorkbook != null && activeWorkbook.Sheets.Count > 0)
                 {
-                    Excel.Worksheet activeSheet = (Excel.Worksheet)actvieWkBk.ActiveSheet;
+                    Excel.Worksheet activeSheet = (Excel.Worksheet)activeWorkbook.ActiveSheet;
                     Excel.Range rng = (Excel.Range)BusinessModel.Presentation.DataModelManager.Instance.WorkbookSelectionHandler.ExcelApp.Selection;
 
                     foreach (Excel.Range area in rng.Areas)
@@ -1490,7 +1486,7 @@ namespace ExcelXBRLGen
             return result;            
         }
 
-        #region reaload statement tables
+        #region reload statement tables
 
         private void idToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1621,11 +1617,11 @@ namespace ExcelXBRLGen
                     {
                         if (dimension.DomainItem.Name.Equals(dimensionCode))
                         {
-                            DimensionItem result2 = findValueByName(value, dimension);
-                            if (result2 != null)
+                            DimensionItem dimensionItem = findValueByName(value, dimension);
+                            if (dimensionItem != null)
                             {
                                 result = new AxisCoordinateValue();
-                                result.DimensionItem = result2;
+                                result.DimensionItem = dimensionItem;
                                 result.Dimension = dimension;
                                 found=true;
                                 break;
@@ -1690,11 +1686,11 @@ namespace ExcelXBRLGen
                         {
                             if (dimension.DomainItem.Name.Equals(dimensionName))
                             {
-                                DimensionItem result2 = findValueByName(valueName, dimension);
-                                if (result2 != null)
+                                DimensionItem dimensionItem = findValueByName(valueName, dimension);
+                                if (dimensionItem != null)
                                 {
                                     result = new AxisCoordinateValue();
-                                    result.DimensionItem = result2;
+                                    result.DimensionItem = dimensionItem;
                                     result.Dimension = dimension;
                                     found=true;
                                     break;
@@ -1749,11 +1745,11 @@ namespace ExcelXBRLGen
                     {
                         if (dimension.DomainItem.Name.Equals(dimensionName))
                         {
-                            DimensionItem result2 = findValueById(id, dimension);
-                            if (result2 != null)
+                            DimensionItem dimensionItem = findValueById(id, dimension);
+                            if (dimensionItem != null)
                             {
                                 result = new AxisCoordinateValue();
-                                result.DimensionItem = result2;
+                                result.DimensionItem = dimensionItem;
                                 result.Dimension = dimension;
                                 // A value found by id is cached only at its first sighting, under
                                 // dimension name plus id. Each later value with that key is a
