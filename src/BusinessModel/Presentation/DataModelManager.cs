@@ -346,9 +346,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 true))
         {
           DataContractSerializer
-            cereal = getSerializer();
+            serializer = getSerializer();
 
-          cereal.WriteObject(zStream, this);
+          serializer.WriteObject(zStream, this);
 
           zStream.Flush();
           zStream.Close();
@@ -383,14 +383,14 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 FileAccess.Read))
         {
           DataContractSerializer
-            cereal =
+            serializer =
               getSerializer();
 
           // getFileStream falls back to the raw stream when the file is not gzip, so uncompressed
           // files also load.
           _instance =
             (DataModelManager)
-              cereal.ReadObject(
+              serializer.ReadObject(
                 getFileStream(fStream));
 
           _instance.OnDomainsChanged();
@@ -429,7 +429,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
       // Each generator result is ANDed in, so one failure makes the overall result false while the
       // remaining generators still run.
       bool
-        _returnResult = true;
+        result = true;
 
       _targetFolder = targetFolder;
 
@@ -459,16 +459,16 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
 
 
         DomainListGenerator
-          domainLiastGenerator =
+          domainListGenerator =
             new
             DomainListGenerator();
 
         BaseGenerator.owner = owner;
 
-        domainLiastGenerator.TargetFolder = targetFolder;
+        domainListGenerator.TargetFolder = targetFolder;
 
-        _returnResult =
-          domainLiastGenerator.Generate(language);
+        result =
+          domainListGenerator.Generate(language);
 
         foreach(StatementTable statement in
           StatementsTable)
@@ -483,7 +483,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
 
 
 
-          _returnResult &= renderingLinkbaseGenerator.Generate(language);
+          result &= renderingLinkbaseGenerator.Generate(language);
         }
 
         // Generate Hypercubes
@@ -507,12 +507,12 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             ex,
             owner);
 
-        _returnResult =
+        result =
           false;
       }
 
       return
-        _returnResult;
+        result;
     }
 
     #endregion  // methods
@@ -703,7 +703,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
       // preserveObjectReferences is true, so shared references and cycles in the model keep their
       // identity.
       DataContractSerializer
-        cereal =
+        serializer =
           new
           DataContractSerializer(
             this.GetType(),
@@ -722,7 +722,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             null);
 
       return
-        cereal;
+        serializer;
     }
 
     #endregion  // construction
