@@ -702,8 +702,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
       // Known types allow derived classes held in base-typed members to round-trip;
       // preserveObjectReferences is true, so shared references and cycles in the model keep their
       // identity.
-      DataContractSerializer
-        serializer =
+      return
           new
           DataContractSerializer(
             this.GetType(),
@@ -720,9 +719,6 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             false,
             true,
             null);
-
-      return
-        serializer;
     }
 
     #endregion  // construction
