@@ -381,8 +381,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             }
             // Like Equals, the hash takes only DimensionItem.Label, so values with equal labels
             // hash alike.
-            int hashddv = (ddv.DimensionItem == null || ddv.DimensionItem.Label == null ? 0 : ddv.DimensionItem.Label.GetHashCode());
-            return hashddv;
+            return (ddv.DimensionItem == null || ddv.DimensionItem.Label == null ? 0 : ddv.DimensionItem.Label.GetHashCode());
         }
 
         #endregion

@@ -500,9 +500,8 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                     DeleteDimensionFromDomain(itemToDelete);  
 
                     // if domainDimensionDefinition do not exists - delete it
-                    DimensionDefinition dimDef = itemToDelete.Parent;
                     // The parent definition is dropped only once its value list is empty.
-                    DeleteDimensionDefinitionFromDomain(dimDef);
+                    DeleteDimensionDefinitionFromDomain(itemToDelete.Parent);
                 }
             }
         }

@@ -235,8 +235,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             {
                 if (name.Name == sheetName)
                 {
-                    Range r = name.RefersToRange;
-                    return r.Worksheet;
+                    return name.RefersToRange.Worksheet;
                 }
             }
 
@@ -293,8 +292,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             string key = buildKey(book, sheet, target);
             if (_registeredItems.ContainsKey(key))
             {
-                object data = _registeredItems[key];
-                OnItemSelected(data);
+                OnItemSelected(_registeredItems[key]);
             }
 
             // trigger CellSelected event anyway
