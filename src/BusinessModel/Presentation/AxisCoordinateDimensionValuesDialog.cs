@@ -285,16 +285,16 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         /// </summary>
         public void SelectValue(string value)
         {
-            string[] tabstr = value.Split(new string[] { ": ", "/" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = value.Split(new string[] { ": ", "/" }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                Domain domain = this.AvailableDomains.First(w => w.Code == tabstr[0]);
+                Domain domain = this.AvailableDomains.First(w => w.Code == parts[0]);
                 this.cboDomains.SelectedItem = domain;
                 this.refreshDimensionValuesListBox(domain);
-                findNodeByText(tabstr[1], this.tvwDimensions.Nodes, false);
+                findNodeByText(parts[1], this.tvwDimensions.Nodes, false);
                 // If no dimension was found, SelectedNode is null; the exception is caught and
                 // shown in the message box.
-                findNodeByText(tabstr[2], this.tvwDimensions.SelectedNode.Nodes, true);
+                findNodeByText(parts[2], this.tvwDimensions.SelectedNode.Nodes, true);
                 this.tvwDimensions.SelectedNode.Checked = true;
             }
             catch (Exception ex)

@@ -70,7 +70,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             this.cboDomains.Name = "cboDomains";
             this.cboDomains.Size = new System.Drawing.Size(614, 21);
             this.cboDomains.TabIndex = 1;
-            this.cboDomains.SelectionChangeCommitted += new System.EventHandler(this.cboDimensions_SelectionChangeCommitted);
+            this.cboDomains.SelectionChangeCommitted += new System.EventHandler(this.cboDomains_SelectionChangeCommitted);
             // 
             // domainBindingSource
             // 

@@ -110,7 +110,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             this.Close();
         }
 
-        private void cboDimensions_SelectionChangeCommitted(object sender, EventArgs e)
+        private void cboDomains_SelectionChangeCommitted(object sender, EventArgs e)
         {
             // Each committed pick appends a new DomainDefinition, even when one with the same
             // domain name already exists.
@@ -471,10 +471,10 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                             }
                         }
                     }
-                    // Despite its name, sameValue is true when no equal value is present yet, and
-                    // only then is the value added to the definition. A "[None]" value equals no item.
-                    bool sameValue = dimensionDefinition.DomainDefinitionValues.Where(value => (value.Dimension.DomainItem == null || ddv.Dimension.DomainItem == null ? value.Dimension == ddv.Dimension : value.Dimension.DomainItem.Id.Equals(ddv.Dimension.DomainItem.Id)) && value.DimensionItem != null && value.DimensionItem.Label.Equals(ddv.DimensionItem.Label)).Count() == 0;
-                    if (sameValue) dimensionDefinition.DomainDefinitionValues.Add(ddv);
+                    // isNewValue is true when no equal value is present yet, and only then is the
+                    // value added to the definition. A "[None]" value equals no item.
+                    bool isNewValue = dimensionDefinition.DomainDefinitionValues.Where(value => (value.Dimension.DomainItem == null || ddv.Dimension.DomainItem == null ? value.Dimension == ddv.Dimension : value.Dimension.DomainItem.Id.Equals(ddv.Dimension.DomainItem.Id)) && value.DimensionItem != null && value.DimensionItem.Label.Equals(ddv.DimensionItem.Label)).Count() == 0;
+                    if (isNewValue) dimensionDefinition.DomainDefinitionValues.Add(ddv);
                     ddv.Parent = dimensionDefinition;
                     dimensionDefinition.Text = dimensionLabel;
                     _selectedValues.Add(ddv);
@@ -621,13 +621,13 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         /// Searches node by text.
         /// </summary>
         /// <param name="text"></param>
-        /// <param name="node"></param>
-        private void FindNodeByText(string text, TreeNodeCollection node, bool searchAllChildren) 
+        /// <param name="nodes"></param>
+        private void FindNodeByText(string text, TreeNodeCollection nodes, bool searchAllChildren) 
         {
-            Color karol = Color.FromArgb(51,153,255);
-            Color naturalny = Color.White;
+            Color selectedBackColor = Color.FromArgb(51,153,255);
+            Color selectedForeColor = Color.White;
 
-            foreach (TreeNode item in node)
+            foreach (TreeNode item in nodes)
             {
                 if (searchAllChildren && item.Nodes.Count > 0)
                 {
@@ -639,8 +639,8 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
                 if (item.Text.Contains(text))
                 {
                     this.tvwDimensions.SelectedNode = item;
-                    this.tvwDimensions.SelectedNode.BackColor = karol;
-                    this.tvwDimensions.SelectedNode.ForeColor = naturalny;
+                    this.tvwDimensions.SelectedNode.BackColor = selectedBackColor;
+                    this.tvwDimensions.SelectedNode.ForeColor = selectedForeColor;
                 }
             }
         }
@@ -702,16 +702,16 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         {
             // The value is split on ": " and "/", so it needs at least three parts: domain code,
             // dimension text and item text.
-            string[] tabstr = value.Split(new string[] { ": ", "/" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = value.Split(new string[] { ": ", "/" }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                Domain domain = (Domain)this.AvailableDomains.Where(w => w.Code == tabstr[0]).First();
+                Domain domain = (Domain)this.AvailableDomains.Where(w => w.Code == parts[0]).First();
                 this.cboDomains.SelectedIndex = this.cboDomains.FindString(domain.NameAndCode);
                 this.refreshDimensionValuesListBox();
-                FindNodeByText(tabstr[1], tvwDimensions.Nodes, false);
+                FindNodeByText(parts[1], tvwDimensions.Nodes, false);
                 // If the previous search found nothing, SelectedNode may be null; the exception is
                 // caught and shown in the message box.
-                FindNodeByText(tabstr[2], this.tvwDimensions.SelectedNode.Nodes, true);
+                FindNodeByText(parts[2], this.tvwDimensions.SelectedNode.Nodes, true);
                 this.tvwDimensions.SelectedNode.Checked = true;
             }
             catch (Exception ex)
