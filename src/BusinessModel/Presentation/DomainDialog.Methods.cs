@@ -705,7 +705,7 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             string[] parts = value.Split(new string[] { ": ", "/" }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                Domain domain = (Domain)this.AvailableDomains.Where(w => w.Code == parts[0]).First();
+                Domain domain = this.AvailableDomains.Where(w => w.Code == parts[0]).First();
                 this.cboDomains.SelectedIndex = this.cboDomains.FindString(domain.NameAndCode);
                 this.refreshDimensionValuesListBox();
                 FindNodeByText(parts[1], tvwDimensions.Nodes, false);
