@@ -23,21 +23,21 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             // when there is no row. Without either, the Z list stays empty.
             if (rowCoord != null || colCoord != null)
             {
-                AxisDefinition zaxis = null;
+                AxisDefinition coordinateAxis = null;
                 if (rowCoord != null)
                 {
-                    zaxis = getAxisDefinition(rowCoord);
+                    coordinateAxis = getAxisDefinition(rowCoord);
                 }
                 else
                 {
-                    zaxis = getAxisDefinition(colCoord);
+                    coordinateAxis = getAxisDefinition(colCoord);
                 }
 
-                if (zaxis != null)
+                if (coordinateAxis != null)
                 {
                     // Z values are collected from every Z axis and every nested coordinate, with
                     // no removal of duplicates.
-                    foreach (AxisDefinition zaxisDef in zaxis.Parent.Axises.Where(a => a.AxisType == AxisType.Z))
+                    foreach (AxisDefinition zaxisDef in coordinateAxis.Parent.Axises.Where(a => a.AxisType == AxisType.Z))
                     {
                         ZAxisCoordinateValues.AddRange(getValuesFromZAxis(zaxisDef));
                     }

@@ -54,8 +54,8 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
             // not a data member and so is never restored from a file.
             Id = GetId();
 
-            _collectionChangedHandler = (e, obj) => OnPropertyChanged(nameof(DomainsDefinition));
-            _dimensionCollectionChangedHandler = (e, obj) => OnPropertyChanged(nameof(DimensionsDefinition));
+            _collectionChangedHandler = (obj, e) => OnPropertyChanged(nameof(DomainsDefinition));
+            _dimensionCollectionChangedHandler = (obj, e) => OnPropertyChanged(nameof(DimensionsDefinition));
         }
 
         /// <summary>

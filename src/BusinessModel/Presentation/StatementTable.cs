@@ -104,9 +104,9 @@ namespace ExcelXBRLGen.BusinessModel.Presentation
         public object Clone()
         {
             StatementTable newST = new StatementTable() { ExtensionData = this.ExtensionData, TargetFileName = this.TargetFileName, TargetNamespace = this.TargetNamespace, RenderingPath = this.RenderingPath };
-            foreach (var axVal in this.Tables)
+            foreach (var table in this.Tables)
             {
-                newST.Tables.Add((TableDefinition)axVal.Clone());
+                newST.Tables.Add((TableDefinition)table.Clone());
             }
 
             return newST;
